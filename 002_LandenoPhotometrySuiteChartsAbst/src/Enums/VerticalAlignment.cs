@@ -1,0 +1,10 @@
+namespace Landeno.PhotometrySuite.Charts.Abstractions.Enums;
+
+/// <summary>
+/// The default is Top, the first member.
+/// </summary>
+public enum VerticalAlignment
+{
+	Top,
+	Center
+}
