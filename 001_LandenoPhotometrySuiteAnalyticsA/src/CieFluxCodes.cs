@@ -43,7 +43,6 @@ public struct CieFluxCodes
                 {264, "IFV"},
                 {358, "SEV"},
                 {354, "IFSEV"},
-                {245, "SIFV"}
             };
 
 

@@ -12,18 +12,12 @@ public enum OutdoorLuminaireClassificationNEMA
     BeamType4,
     BeamType5,
     BeamType6,
-    BeamType7
-}
-
-public enum LuminaireClass
-{
-    Undefined,
-    Direct,
-    SemiDirect,
-    DirectIndirect,
-    GeneralDiffuse,
-    SemiIndirect,
-    Indirect
+    BeamType7,
+    I,
+    II,
+    III,
+    IV,
+    V
 }
 
 public enum Longitudinal
@@ -34,9 +28,19 @@ public enum Longitudinal
     TypeIII,
     TypeIV,
     TypeV,
-    TypeVS
+    TypeVS,
+    L0p2,
+    L0p5,
+    L1,
+    L2,
+    L3,
+    L4,
+    L5
 }
 
+/// <summary>
+/// Transverse and longitudinal classes reported by the roadway method and BUG rating results.
+/// </summary>
 public enum Transverse
 {
     Undefined,
@@ -44,7 +48,19 @@ public enum Transverse
     Short,
     Medium,
     Long,
-    VeryLong
+    VeryLong,
+    N1,
+    N2,
+    N3,
+    N4,
+    N5,
+    N6,
+    N7,
+    N8,
+    N9,
+    N10,
+    N11,
+    N12
 }
 
 /// <summary>
@@ -110,14 +126,29 @@ public enum SolidAngleType
     DownwardSS,
     DownwardHS,
     UpwardSS,
-    UpwardHS
+    UpwardHS,
+    Down,
+    Torward,
+    Backlight,
+    Up
 }
 
+/// <summary>
+/// Used as dictionary keys for the user-defined tables in GetUserDefinedMf.
+/// </summary>
 public enum JiegMfEnvironment
 {
     Good,
     Normal,
-    Bad
+    Bad,
+    T1C1,
+    T1C2,
+    T1C3,
+    T1C4,
+    T2C1,
+    T2C2,
+    T2C3,
+    T2C4
 }
 
 public enum JiegMfLampType
@@ -135,15 +166,33 @@ public enum JiegMfLampType
     FluorescentLampFHF,
     KryptonIncandescentLampLDS,
     TungstenHalogenLampJD,
-    IncandescentLampLW
+    IncandescentLampLW,
+    QR,
+    T26,
+    T16,
+    T38,
+    TC,
+    HID,
+    Incandescent,
+    LED
 }
 
+/// <summary>
+/// GetLampChangingInterval maps each lifetime to an interval.
+/// </summary>
 public enum JiegMfLifetime
 {
     H10000,
     H20000,
     H40000,
-    H60000
+    H60000,
+    OneThousand,
+    FourTeenThousand,
+    TwentyFourThousand,
+    ThirtyFiveThousand,
+    FourtyFiveThousand,
+    SixtyThousand,
+    EightyThousand
 }
 
 public enum JiegMfLuminaireType
@@ -151,7 +200,18 @@ public enum JiegMfLuminaireType
     BaredLamp,
     BottomOpened,
     SimplePlainPrimitive,
-    Complete
+    Complete,
+    LA1,
+    LA2,
+    LA3,
+    LA4,
+    LW11,
+    LW21,
+    LW31,
+    LW41,
+    LW5,
+    C1,
+    C2
 }
 
 public enum LampModel
@@ -179,8 +239,12 @@ public enum LuminaireDistance
     S2
 }
 
+/// <summary>
+/// Selects which per-direction entry of the UGR results is used.
+/// </summary>
 public enum ViewDirection
 {
     Crosswise,
-    Endwise
+    Endwise,
+    LengthWise
 }

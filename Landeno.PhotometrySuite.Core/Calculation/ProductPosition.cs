@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.Calculation;
+
+public class ProductPosition
+{
+}

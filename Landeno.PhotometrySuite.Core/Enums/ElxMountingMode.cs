@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.Enums;
+
+public enum ElxMountingMode
+{
+}

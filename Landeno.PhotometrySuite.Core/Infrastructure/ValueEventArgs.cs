@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.Infrastructure;
+
+public class ValueEventArgs<T> : EventArgs
+{
+}

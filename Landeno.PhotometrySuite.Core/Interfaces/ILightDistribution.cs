@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.Interfaces;
+
+public interface ILightDistribution
+{
+}

@@ -1,0 +1,6 @@
+namespace Landeno.PhotometrySuite.Core.Interfaces;
+
+public interface IPhotometryModelImmutable
+{
+    IReadOnlyList<ILightEmittingObjectImmutable> Leos { get; }
+}

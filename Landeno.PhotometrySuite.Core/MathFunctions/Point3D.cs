@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.MathFunctions;
+
+public struct Point3D
+{
+}

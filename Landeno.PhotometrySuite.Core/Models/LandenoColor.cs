@@ -1,0 +1,5 @@
+namespace Landeno.PhotometrySuite.Core.Models;
+
+public struct LandenoColor
+{
+}
