@@ -1,0 +1,6 @@
+namespace Landeno.Datahub.Telemetry.Abstractions.Enums;
+
+public enum ApplicationType
+{
+    Plugin
+}
