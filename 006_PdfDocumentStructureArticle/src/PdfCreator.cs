@@ -8,6 +8,7 @@ using Microsoft.Extensions.Logging;
 using PdfDocument.Model;
 using Structure;
 using static Structure.ULDEngine;
+using File = Structure.File;
 
 namespace PdfDocument.StructureArticle;
 
