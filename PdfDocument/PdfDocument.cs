@@ -36,7 +36,7 @@ public sealed class PdfDocument : IDisposable
     /// when null or not installed), labels in the language of <paramref name="langId"/>. A picture or
     /// diagram that cannot be read is left out and logged.
     /// </summary>
-    public bool CreatePdfAndSaveToFile(PdfArticle article, PdfManufacturerInfo manufacturerInfo, string pdfFilePath, string? font, int langId)
+    public void CreatePdfAndSaveToFile(PdfArticle article, PdfManufacturerInfo manufacturerInfo, string pdfFilePath, string? font, int langId)
     {
         ObjectDisposedException.ThrowIf(disposed, this);
         using var regular = font == null ? SKTypeface.Default : SKTypeface.FromFamilyName(font);
@@ -112,7 +112,6 @@ public sealed class PdfDocument : IDisposable
         }
         document = null;
         canvas = null;
-        return true;
     }
 
     private void DrawPictures(PdfArticle article, SKFont heading, int langId)
