@@ -1,0 +1,35 @@
+using Landeno.Datahub.Telemetry.Abstractions;
+using Landeno.PlugIns.Backend.Configuration;
+using Landeno.PlugIns.Backend.PathFinding;
+using Microsoft.Extensions.Logging.Abstractions;
+
+// The back end of the offline catalogue (010), as App's start uses it.
+static class OfflineCommands
+{
+    [Command("offline-config", "[lcid] [configuration.xml]  read and localise 010's configuration")]
+    static void Config(string[] args)
+    {
+        var reader = new ConfigurationReader();
+        var raw = reader.ReadConfiguration(File.ReadAllText(args.ElementAtOrDefault(1) ?? "010_LandenoPlugInsStandardOffline/src/Resources/Configuration.xml"));
+        var config = reader.LocalizeConfiguration(raw, args.Length > 0 ? int.Parse(args[0]) : raw.SupportedLanguages[0]);
+        Console.WriteLine($"opk {raw.ManufacturerOpkName}, dcf {raw.DcfGuid}, languages {string.Join(" ", raw.SupportedLanguages)}");
+        Console.WriteLine($"comprehensive search {config.ComprehensiveSearch}, manufacturer info from '{config.DatabaseForManufacturerInfo}', countries '{string.Join(" ", config.AllowedCountries)}'");
+        Console.WriteLine($"language {config.LanguageId}: '{config.Title}' / '{config.LicenseInvalidMessage}' / '{config.CountryNotAllowedMessage}'");
+        Console.WriteLine($"colours {config.HoverButtonForeground} {config.HoverButtonBackground} {config.Background} {config.HeaderColor} {config.Foreground} {config.LinkTextColor}");
+    }
+
+    [Command("offline-catalogues", "plugin-folder [lcid]  search tables found and the luminaires beside each")]
+    static void Catalogues(string[] args)
+    {
+        var locator = new SearchTableLocator(NullLoggerFactory.Instance, new InstrumentationSource(new DatahubTelemetryConfiguration()));
+        foreach (var searchTable in locator.GetSearchTablePaths(args[0], args.Length > 1 ? int.Parse(args[1]) : 1033))
+        {
+            // As App.DatabaseHasArticles: the catalogue beside the search table, its luminaire rows.
+            var dba = new Structure.DBA(Path.Combine(Path.GetDirectoryName(searchTable.SearchTablePath)!, "Catalogue.dxb"));
+            dba.OpenDBConnection();
+            var luminaires = dba.GetLuminaireTable().Rows.Count;
+            dba.CloseDBConnection();
+            Console.WriteLine($"'{searchTable.DatabaseLabel}' {searchTable.SearchTablePath}: {luminaires} luminaires");
+        }
+    }
+}
