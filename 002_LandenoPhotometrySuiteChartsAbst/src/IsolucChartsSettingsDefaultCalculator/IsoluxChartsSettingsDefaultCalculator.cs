@@ -36,7 +36,7 @@ public static class IsoluxChartsSettingsDefaultCalculator
 		double leoLengthInMeter = data.LeoLength / 1000;
 
 		// Define body shape
-		if (s.BodyShape == BodyShape.Unknown)
+		if (s.BodyShape == BodyShape.Undefined)
 		{
 			// A positive LEO width gives Rectangle. Zero or negative gives Circle. Each default
 			// here is only filled while its setting is still Unknown or zero, so values the user
@@ -51,7 +51,7 @@ public static class IsoluxChartsSettingsDefaultCalculator
 		}
 
 		// Define LumPosition
-		if (s.LumPosition == LumPosition.Unknown)
+		if (s.LumPosition == LumPosition.Undefined)
 		{
 			s.LumPosition = LumPosition.Center;
 		}

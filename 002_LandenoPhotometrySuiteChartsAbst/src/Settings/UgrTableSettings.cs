@@ -1,6 +1,7 @@
 using System;
 using Landeno.PhotometrySuite.Charts.Abstractions.Enums;
 using Landeno.PhotometrySuite.Core.Enums;
+using Landeno.PhotometrySuite.Charts.Abstractions.GfxBase;
 using Landeno.PhotometrySuite.Core.Models;
 
 namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings;

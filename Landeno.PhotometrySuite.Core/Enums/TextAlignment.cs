@@ -1,0 +1,9 @@
+namespace Landeno.PhotometrySuite.Core.Enums;
+
+/// <summary>Horizontal placement of a text inside its box.</summary>
+public enum TextAlignment
+{
+    Left,
+    Center,
+    Right,
+}

@@ -1,0 +1,7 @@
+namespace Landeno.PhotometrySuite.Core.Enums;
+
+/// <summary>Vertical placement of a text inside its box.</summary>
+public enum VerticalTextAlignment
+{
+    Center,
+}
