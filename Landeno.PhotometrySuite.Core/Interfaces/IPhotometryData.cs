@@ -1,9 +1,22 @@
 namespace Landeno.PhotometrySuite.Core.Interfaces;
 
 /// <summary>
-/// A photometry: the analytics methods read it through its read-only model.
+/// A photometry: one model read through ReadModel and changed through ChangeModel, and the
+/// calculations on its first light-emitting object (LEO). Sizes are in mm.
 /// </summary>
 public interface IPhotometryData
 {
     IPhotometryModelImmutable ReadModel { get; }
+
+    IPhotometryModelMutable ChangeModel { get; }
+
+    IPhotometryCalculations Calculations { get; }
+
+    double LeoWidth { get; }
+
+    double LeoLength { get; }
+
+    double LuminaireLength { get; }
+
+    double LuminaireWidth { get; }
 }
