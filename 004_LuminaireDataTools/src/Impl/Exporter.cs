@@ -81,7 +81,7 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.All);
+        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
         // Runs after the model is created so that the copied values overwrite the model's own.
         EnrichPhotometryData(photometricObject, phd);
@@ -115,7 +115,7 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.All);
+        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
         EnrichPhotometryData(photometricObject, phd);
 

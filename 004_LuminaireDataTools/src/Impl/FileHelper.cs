@@ -236,7 +236,7 @@ public sealed class FileHelper : IFileHelper
     {
         try
         {
-            var parser = _photometrySuiteFactory.CreatePhotometryParser(LorReturnMode.All);
+            var parser = _photometrySuiteFactory.CreatePhotometryParser(LorReturnMode.ReturnAny);
             parser.Parse(ms, false, 0.05);
             return true;
         }
