@@ -21,7 +21,7 @@ public interface ILightDistributionCalculator
 
     /// <summary>
     /// Full angle between the two directions in the plane through C and C+180 where the intensity
-    /// falls to half the plane's maximum. False, with 180, when it does not fall that far.
+    /// falls to half the plane's maximum, at most 180. False, with 180, when it does not fall that far.
     /// </summary>
     bool TryGetBeamAngleForCPlane(double c, out double beamAngle);
 }

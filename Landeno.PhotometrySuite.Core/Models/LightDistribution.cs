@@ -193,7 +193,8 @@ public class LightDistribution : ILightDistribution, ILightDistributionCalculato
             return false;
         }
 
-        beamAngle = (right.Value - left.Value) * step;
+        // Edges further apart than 180° still report 180, the widest beam a plane has.
+        beamAngle = Math.Min((right.Value - left.Value) * step, 180);
         return true;
     }
 
