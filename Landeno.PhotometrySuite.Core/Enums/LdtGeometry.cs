@@ -17,6 +17,6 @@ public enum LdtGeometry
     /// <summary>Ityp 3: point source with any other symmetry (rectangular).</summary>
     C_Plane_Rectangular = 3,
 
-    /// <summary>Ityp 4: linear luminaire, its axis in the C0-C180 plane.</summary>
+    /// <summary>Linear luminaire, its axis in the C0-C180 plane (Eulumdat has no Ityp for it; 4 is the next free value).</summary>
     LineC0 = 4,
 }
