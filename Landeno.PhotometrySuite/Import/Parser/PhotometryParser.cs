@@ -42,8 +42,19 @@ public class PhotometryParser(LorReturnMode lorReturnMode) : IPhotometryParser
         }
     }
 
-    public IPhotometryData Parse(Stream stream, Validate validate, bool convertToAbsolute, double lorTolerance) =>
-        Parse(stream, _detector.GetPhotometryTypeByContent(stream), convertToAbsolute, lorTolerance);
+    public IPhotometryData Parse(Stream stream, Validate validate, bool convertToAbsolute, double lorTolerance)
+    {
+        // Detection reads the text first, so a stream that cannot go back is buffered.
+        using var seekable = stream.CanSeek ? null : new MemoryStream();
+        if (seekable is not null)
+        {
+            stream.CopyTo(seekable);
+            seekable.Position = 0;
+        }
+
+        var source = seekable ?? stream;
+        return Parse(source, _detector.GetPhotometryTypeByContent(source), convertToAbsolute, lorTolerance);
+    }
 
     private PhotometryData Parse(Stream stream, PhotometryFileType type, bool convertToAbsolute, double lorTolerance)
     {
