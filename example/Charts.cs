@@ -73,3 +73,19 @@ static class ChartsCommands
         Console.WriteLine(string.Join(", ", args.Select(a => $"{a} pt = {viewport.PtToPx(D(a))} px")));
     }
 }
+
+static class IsoluxCommands
+{
+    [Command("isolux-defaults", "<file.ldt|file.ies>  (isolux chart defaults computed for a photometry)")]
+    static void IsoluxDefaults(string[] args)
+    {
+        var data = new Landeno.PhotometrySuite.Import.Parser.PhotometryParser(Landeno.PhotometrySuite.Core.Enums.LorReturnMode.Fallback)
+            .Parse(args[0], Landeno.PhotometrySuite.Import.Enums.Validate.None, false, 0.05);
+        var s = new IsoluxChartSettings(data);
+        Console.WriteLine($"body {s.BodyShape} {s.XLengthBody} x {s.YLengthBody}, luminaire at {s.LumPosition}, light centre height {s.LightCenterHeight} m");
+        Console.WriteLine($"field {s.XLength} x {s.YLength} m, grid {s.XCount} x {s.YCount}; axes '{s.TextForAbcissa}' / '{s.TextForMajorAxis}'");
+        Console.WriteLine($"thresholds (lx): {string.Join(", ", s.IlluminanceThresholdValues)}");
+        foreach (var p in s.PlaneConfiguration)
+            Console.WriteLine($"  {p}, width {p.Width}, dash {p.DashStyle}");
+    }
+}

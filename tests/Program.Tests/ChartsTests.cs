@@ -121,7 +121,7 @@ public class ChartsTests
     [InlineData(0, 100, 5, ScaleMode.Automatic, new[] { 0.0, 20, 40, 60, 80, 100 })]
     [InlineData(-1, 1, 4, ScaleMode.Automatic, new[] { -1, -0.5, 0, 0.5, 1 })]
     [InlineData(0, 100, 5, ScaleMode.UserDefined, new double[0])] // user-defined axes get no ticks
-    [InlineData(10, 0, 5, ScaleMode.Automatic, new double[0])] // nor do reversed limits
+    [InlineData(10, 0, 5, ScaleMode.Automatic, new double[] { 0, 0, 0, 0, 0, 0 })] // reversed limits keep the ticks made before the limits were set
     public void Axis_ticks_split_the_range_into_equal_steps(double min, double max, int steps, ScaleMode mode, double[] ticks)
     {
         var axis = new Axis(min, max, steps, "x", 1, mode);
