@@ -43,6 +43,4 @@ public struct Vector3D
     /// <summary>Cross product.</summary>
     public static Vector3D operator %(Vector3D a, Vector3D b) =>
         new(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
-
-    public override readonly string ToString() => $"({X}, {Y}, {Z})";
 }
