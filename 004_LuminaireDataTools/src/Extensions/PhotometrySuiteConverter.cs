@@ -16,7 +16,7 @@ public static class PhotometrySuiteConverter
         LdtSymmetry symmetryEnum = symmetry switch
         {
             PhotometrySuite.Enums.LdtSymmetry.D => LdtSymmetry.D,
-            PhotometrySuite.Enums.LdtSymmetry.C => LdtSymmetry.C,
+            PhotometrySuite.Enums.LdtSymmetry.C => LdtSymmetry.SymmetricTo360,
             PhotometrySuite.Enums.LdtSymmetry.B => LdtSymmetry.B,
             PhotometrySuite.Enums.LdtSymmetry.C2 => LdtSymmetry.C2,
             PhotometrySuite.Enums.LdtSymmetry.C4 => LdtSymmetry.C4,
@@ -46,7 +46,7 @@ public static class PhotometrySuiteConverter
         PhotometrySuite.Enums.LdtSymmetry symmetryEnum = symmetry switch
         {
             LdtSymmetry.D => PhotometrySuite.Enums.LdtSymmetry.D,
-            LdtSymmetry.C => PhotometrySuite.Enums.LdtSymmetry.C,
+            LdtSymmetry.SymmetricTo360 => PhotometrySuite.Enums.LdtSymmetry.C,
             LdtSymmetry.B => PhotometrySuite.Enums.LdtSymmetry.B,
             LdtSymmetry.C2 => PhotometrySuite.Enums.LdtSymmetry.C2,
             LdtSymmetry.C4 => PhotometrySuite.Enums.LdtSymmetry.C4,

@@ -178,8 +178,8 @@ public class Exporter : IExporter
         // value.
         photometryData.ChangeModel.Geometry = dataItem.Shape switch
         {
-            Shape3dCodes.Rectangle => LdtGeometry.C_Plane_Rectangular,
-            Shape3dCodes.Round => LdtGeometry.C_Plane_Circular,
+            Shape3dCodes.RectangularPrism => LdtGeometry.C_Plane_Rectangular,
+            Shape3dCodes.Cylinder => LdtGeometry.C_Plane_Circular,
             _ => photometryData.ChangeModel.Geometry
         };
 

@@ -81,7 +81,7 @@ public sealed class ProductValidator : IProductValidator
     public bool IsProductValidToSaveFile(IUldProduct uldProduct)
     {
         //if it's not a DCF flagged product, we accept it as it's. User has probably imported it from files.
-        if (uldProduct.CreatorFlag is UldCreatorFlag.LUDI or UldCreatorFlag.Revit or UldCreatorFlag.ACAD or UldCreatorFlag.Unknown)
+        if (uldProduct.CreatorFlag is UldCreatorFlag.LUDI or UldCreatorFlag.Revit or UldCreatorFlag.ACAD or UldCreatorFlag.Unspecified)
         {
             return true;
         }
@@ -103,7 +103,7 @@ public sealed class ProductValidator : IProductValidator
 
     public bool IsProductValid(IUldProduct uldProduct)
     {
-        if (uldProduct.CreatorFlag is UldCreatorFlag.LUDI or UldCreatorFlag.Revit or UldCreatorFlag.ACAD or UldCreatorFlag.Unknown)
+        if (uldProduct.CreatorFlag is UldCreatorFlag.LUDI or UldCreatorFlag.Revit or UldCreatorFlag.ACAD or UldCreatorFlag.Unspecified)
         {
             return true;
         }

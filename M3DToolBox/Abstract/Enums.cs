@@ -1,0 +1,7 @@
+namespace M3DToolBox.Abstract.Enums;
+
+public enum Shape2D
+{
+    Rectangle,
+    Line
+}
