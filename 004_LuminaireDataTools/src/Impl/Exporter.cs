@@ -81,7 +81,7 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.All);
+        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
         // Runs after the model is created so that the copied values overwrite the model's own.
         EnrichPhotometryData(photometricObject, phd);
@@ -115,7 +115,7 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.All);
+        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
         EnrichPhotometryData(photometricObject, phd);
 
@@ -178,8 +178,8 @@ public class Exporter : IExporter
         // value.
         photometryData.ChangeModel.Geometry = dataItem.Shape switch
         {
-            Shape3dCodes.Rectangle => LdtGeometry.C_Plane_Rectangular,
-            Shape3dCodes.Round => LdtGeometry.C_Plane_Circular,
+            Shape3dCodes.RectangularPrism => LdtGeometry.C_Plane_Rectangular,
+            Shape3dCodes.Cylinder => LdtGeometry.C_Plane_Circular,
             _ => photometryData.ChangeModel.Geometry
         };
 
