@@ -39,9 +39,11 @@ public sealed class PdfDocument : IDisposable
     public void CreatePdfAndSaveToFile(PdfArticle article, PdfManufacturerInfo manufacturerInfo, string pdfFilePath, string? font, int langId)
     {
         ObjectDisposedException.ThrowIf(disposed, this);
-        using var regular = font == null ? SKTypeface.Default : SKTypeface.FromFamilyName(font);
-        using var bold = SKTypeface.FromFamilyName(font ?? regular.FamilyName, SKFontStyle.Bold);
+        using var regular = SKTypeface.FromFamilyName(font);
+        using var bold = SKTypeface.FromFamilyName(regular.FamilyName, SKFontStyle.Bold);
         using var stream = new SKFileWStream(pdfFilePath);
+        if (!stream.IsValid)
+            throw new IOException($"Cannot write {pdfFilePath}.");
         using (document = SKDocument.CreatePdf(stream, SKDocumentPdfMetadata.Default with { Title = article.Name, Creator = manufacturerInfo.Name }))
         {
             NewPage();
