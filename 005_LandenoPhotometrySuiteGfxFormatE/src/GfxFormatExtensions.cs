@@ -11,15 +11,15 @@ public static class GfxFormatExtensions
 {
 	extension(GfxFormat format)
 	{
-		// Each call builds a new renderer; Png, Jpg and Pdf share BitmapRenderer, which gets the
-		// format. Unlisted values throw ArgumentOutOfRangeException.
+		// Each call builds a new renderer; Png and Jpeg share BitmapRenderer, which gets the
+		// format. Unlisted values (Bmp, combined flags; the enum has no Pdf) throw ArgumentOutOfRangeException.
 		public IRenderer GetRenderer() =>
 			format switch
 			{
-				GfxFormat.Png or GfxFormat.Jpg or GfxFormat.Pdf => new BitmapRenderer(format),
+				GfxFormat.Png or GfxFormat.Jpeg => new BitmapRenderer(format),
 				GfxFormat.Svg => new SvgRenderer(),
 				GfxFormat.Xaml => new XamlRenderer(),
-				GfxFormat.Ps => new EpsRenderer(),
+				GfxFormat.Eps => new EpsRenderer(),
 				_ => throw new ArgumentOutOfRangeException(nameof(format), format, null)
 			};
 	}

@@ -1,0 +1,59 @@
+using System.Globalization;
+using System.Text;
+using Landeno.PhotometrySuite.Core.Enums;
+using Landeno.PhotometrySuite.Core.Interfaces;
+
+namespace Landeno.PhotometrySuite.Export;
+
+/// <summary>
+/// Writes a photometry's model and first light-emitting object as an Eulumdat (LDT) file, the
+/// layout PhotometryParser reads: values as stored (with the conversion factor beside them), the
+/// C planes the symmetry needs, a negative lamp count for absolute photometry.
+/// </summary>
+public class LdtExport
+{
+    public byte[] ExportAsByteArray(IPhotometryData data, Encoding encoding)
+    {
+        var model = data.ReadModel;
+        var leo = model.Leos[0];
+        var light = leo.Photometry;
+        var fluxes = data.Calculations.IntegratedFluxes;
+        int nc = light.CAngles.Length, ng = light.GAngles.Length;
+        var lines = new List<string>();
+        void Add(params object[] values) => lines.AddRange(values.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture) ?? ""));
+
+        Add(model.Manufacturer, (int)model.Geometry, (int)light.Symmetry, nc, light.CIncrement, ng, light.GIncrement);
+        Add(model.Metadata.ReportNumber, model.ProductName, model.ProductNumber, model.Metadata.Filename, "");
+        Add(model.Length, model.Width, model.Height, leo.Length, leo.Width, leo.HeightC0, leo.HeightC90, leo.HeightC180, leo.HeightC270);
+        Add(100 * fluxes.GetDownwardPercentage(), 100 * data.Calculations.GetLightOutputRatio(), light.ConversionFactor, model.Metadata.Tilt);
+
+        // Without equipment one lamp set carries the distribution's flux, so that relative values keep their reference.
+        var sets = model.Equipments.Count > 0
+            ? model.Equipments.Select(e => (e.Count, e.LampName, e.LuminousFlux, e.CCT, e.CRI, e.ConnectedLoad)).ToList()
+            : [(1, "", light.Flux, "", "", 0.0)];
+        Add(sets.Count);
+        Add(sets.Select(s => (object)(light.IsAbsolute ? -Math.Abs(s.Item1) : s.Item1)).ToArray());
+        Add(sets.Select(s => (object)s.Item2).ToArray());
+        Add(sets.Select(s => (object)s.Item3).ToArray());
+        Add(sets.Select(s => (object)s.Item4).ToArray());
+        Add(sets.Select(s => (object)s.Item5).ToArray());
+        Add(sets.Select(s => (object)s.Item6).ToArray());
+        Add(Enumerable.Range(0, 10).Select(k => (object)(k < model.DirectRatios.Length ? model.DirectRatios[k] : 0)).ToArray());
+        Add(light.CAngles.Cast<object>().ToArray());
+        Add(light.GAngles.Cast<object>().ToArray());
+
+        // The planes Mc1..Mc2 of the symmetry (counted from 1, round the circle), as the parser takes them.
+        var (first, last) = light.Symmetry switch
+        {
+            LdtSymmetry.C => (1, 1),
+            LdtSymmetry.B => (1, nc / 2 + 1),
+            LdtSymmetry.C2 => (3 * nc / 4 + 1, 3 * nc / 4 + 1 + nc / 2),
+            LdtSymmetry.C4 => (1, nc / 4 + 1),
+            _ => (1, nc),
+        };
+        for (var m = first - 1; m < last; m++)
+            Add(light.IValues.Skip(m % nc * ng).Take(ng).Cast<object>().ToArray());
+
+        return encoding.GetBytes(string.Join("\r\n", lines) + "\r\n");
+    }
+}
