@@ -28,6 +28,7 @@ static class PhotometryOutputCommands
             format.GetRenderer().SaveToFile(chart, path, true);
             Console.WriteLine($"{format}: {path}, {new FileInfo(path).Length} bytes");
         }
+        Console.WriteLine($"TrySaveToFile over {args[3]}.svg without overrideFile: {GfxFormat.Svg.GetRenderer().TrySaveToFile(chart, $"{args[3]}.svg", false)}");
         Console.WriteLine($"canvas {chart.Canvas!.RenderWidth} x {chart.Canvas.RenderHeight}, {chart.Canvas.Childrens.Count} shapes: "
             + string.Join(", ", chart.Canvas.Childrens.GroupBy(s => s.GetType().Name).Select(g => $"{g.Count()} {g.Key}")));
     }

@@ -77,7 +77,7 @@ public abstract class ChartRenderer : IRenderer
         root.Save(writer);
     }
 
-    protected static string N(double value) => Math.Round(value, 3).ToString(System.Globalization.CultureInfo.InvariantCulture);
+    protected static string N(double value) => (Math.Round(value, 3) + 0.0).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
     protected static bool Visible(LandenoColor color, double width = 1) => color.A > 0 && width > 0;
 }

@@ -52,18 +52,33 @@ public class LiTGMethod : ILiTGMethod
 
     /// <summary>
     /// Flux in each 1° gamma band (first index) and 5° C sector around C = index·5 (second), by
-    /// the midpoint rule over quarter-degree steps of the linearly interpolated distribution.
+    /// the midpoint rule over quarter-degree steps of the linearly interpolated distribution; each
+    /// hemisphere is then scaled to the distribution's integrated flux, so that a narrow beam's
+    /// quadrature error cannot push a direct ratio past 1.
     /// </summary>
     private static double[][] FluxGrid(IPhotometryData data)
     {
         var calculations = data.Calculations;
         const double dg = 0.25 * Math.PI / 180, dc = CStep * Math.PI / 180;
-        return Enumerable.Range(0, 180).Select(g => Enumerable.Range(0, 360 / CStep).Select(c =>
+        var grid = Enumerable.Range(0, 180).Select(g => Enumerable.Range(0, 360 / CStep).Select(c =>
             Enumerable.Range(0, 4).Sum(s =>
             {
                 var gamma = g + (s + 0.5) / 4;
                 return calculations.GetIntensity(InterpolationType.Linear, c * CStep, gamma) * Math.Sin(gamma * Math.PI / 180) * dg * dc;
             })).ToArray()).ToArray();
+
+        // In the stored values' unit: lm when absolute, lm per 1000 lm of lamp flux when relative.
+        var fluxes = calculations.IntegratedFluxes;
+        var absolute = data.ReadModel.Leos[0].IsAbsolutePhotometry;
+        foreach (var (rows, exact) in new[] { (grid[..90], absolute ? fluxes.Below : fluxes.NormalizedBelow), (grid[90..], absolute ? fluxes.Above : fluxes.NormalizedAbove) })
+        {
+            var sum = rows.Sum(row => row.Sum());
+            foreach (var row in rows)
+                for (var c = 0; c < row.Length; c++)
+                    row[c] = sum > 0 ? row[c] * exact / sum : 0;
+        }
+
+        return grid;
     }
 
     /// <summary>
