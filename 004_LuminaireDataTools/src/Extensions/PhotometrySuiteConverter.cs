@@ -9,7 +9,7 @@ namespace LuminaireDataTools.Extensions;
 public static class PhotometrySuiteConverter
 {
     // LdtSymmetry converters
-    public static LdtSymmetry ToUnifiedLuminaireData(PhotometrySuite.Enums.LdtSymmetry symmetry)
+    public static LdtSymmetry ToUnifiedLuminaireData(this PhotometrySuite.Enums.LdtSymmetry symmetry)
     {
         // Each named member maps to its counterpart of the same name. Any other value, such as a
         // cast of an undefined integer, falls back to D, so this conversion never throws.
@@ -39,7 +39,7 @@ public static class PhotometrySuiteConverter
         return symmetryEnum;
     }
     // PhotometrySuite LdtSymmetry converters
-    public static PhotometrySuite.Enums.LdtSymmetry ToPhotometrySuite(LdtSymmetry symmetry)
+    public static PhotometrySuite.Enums.LdtSymmetry ToPhotometrySuite(this LdtSymmetry symmetry)
     {
         // This mirrors the switch above. A member added to one enum but not the other is silently
         // turned into D instead of failing.
@@ -57,7 +57,7 @@ public static class PhotometrySuiteConverter
         return symmetryEnum;
     }
 
-    public static PhotometrySuite.Enums.InterpolationType ToPhotometrySuite(InterpolationType symmetry)
+    public static PhotometrySuite.Enums.InterpolationType ToPhotometrySuite(this InterpolationType symmetry)
     {
         // The reverse of the interpolation mapping above; unmatched values fall back to Linear.
         PhotometrySuite.Enums.InterpolationType symmetryEnum = symmetry switch

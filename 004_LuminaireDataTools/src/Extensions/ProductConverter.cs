@@ -24,7 +24,7 @@ public static class ProductConverter
     /// <summary>
     /// A product implementing both interfaces succeeds here and in TryGetAsUldProduct.
     /// </summary>
-    public static bool TryGetAsSldProduct(IProduct product, out ISldProduct sldProduct)
+    public static bool TryGetAsSldProduct(this IProduct product, out ISldProduct sldProduct)
     {
         sldProduct = null;
         if (product is not ISldProduct cast)

@@ -229,7 +229,7 @@ public sealed class FileHelper : IFileHelper
         }
 
         // Content the detector does not recognise but the parser accepts is reported as Ldt.
-        return IsPhotometryParsable(ms) ? FileType.Ldt : FileType.Unknown;
+        return IsPhotometryParsable(ms) ? FileType.Eulumdat : FileType.Unknown;
     }
 
     private bool IsPhotometryParsable(MemoryStream ms)

@@ -2,6 +2,7 @@ using Landeno.PhotometrySuite.Core.Interfaces;
 using LuminaireDataTools.Extensions;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
 using UnifiedLuminaireDataTools.Extensions;
+using ILightDistribution = UnifiedLuminaireDataTools.Abstract.Photometry.ILightDistribution;
 
 namespace LuminaireDataTools.Impl
 {

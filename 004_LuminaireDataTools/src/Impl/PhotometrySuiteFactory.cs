@@ -16,6 +16,9 @@ using System.Threading;
 using System.Text;
 using UnifiedLuminaireDataTools.Abstract.LampData;
 using UnifiedLuminaireDataTools.Abstract.Photometry;
+// Both photometry models name these; the factory hands out the library's distribution for the unified symmetry.
+using ILightDistribution = Landeno.PhotometrySuite.Core.Interfaces.ILightDistribution;
+using LdtSymmetry = UnifiedLuminaireDataTools.Abstract.Photometry.LdtSymmetry;
 
 namespace LuminaireDataTools.Impl;
 
