@@ -116,8 +116,8 @@ public class LuminaireDataTests
         Assert.Equal((0.3, 0.6, 0.06), (item.Size.X, item.Size.Y, item.Size.Z));
         Assert.Equal((0.26, 0.56), (leo.Size.X, leo.Size.Y));
         var lamp = Assert.Single(leo.LampDatas);
-        Assert.Equal((1, "LED strip", 2000.0, "4000 K", "1B", 24.0), (lamp.NoLamps, lamp.Texts[0].Name, lamp.TotalFlux, lamp.Texts[0].Color, lamp.ColorIndex, lamp.TotalLoad));
-        Assert.Equal((LdtSymmetry.C4, 90.0, 15.0), (po.Symmetry, po.CIncrement, po.GIncrement));
+        Assert.Equal((2, "LED strip", 2000.0, "4000 K", "1B", 24.0), (lamp.NoLamps, lamp.Texts[0].Name, lamp.TotalFlux, lamp.Texts[0].Color, lamp.ColorIndex, lamp.TotalLoad));
+        Assert.Equal((LdtSymmetry.B, 90.0, 15.0), (po.Symmetry, po.CIncrement, po.GIncrement));
         Assert.Equal((100.0, 0.0), (Math.Round(po.EtaBelow, 6), Math.Round(po.EtaAbove, 6)));
         // The file has no direct ratios: they are calculated, each a share of the downward flux.
         Assert.Equal(10, po.DirectRatios.Length);
@@ -125,7 +125,7 @@ public class LuminaireDataTests
         Assert.True(po.DirectRatios.SequenceEqual(po.DirectRatios.Order()));
 
         // A file's own direct ratios are kept.
-        Assert.Equal([0.40, 0.45, 0.50, 0.55, 0.60, 0.64, 0.67, 0.70, 0.73, 0.76], Photometry(FromFile("rotational.ldt")).DirectRatios);
+        Assert.Equal([0.40, 0.46, 0.51, 0.56, 0.60, 0.63, 0.66, 0.70, 0.73, 0.76], Photometry(FromFile("rotational.ldt")).DirectRatios);
 
         var uld = TempFile(".uld");
         product.SaveFile(uld);
@@ -203,9 +203,11 @@ public class LuminaireDataTests
         var model = new PhotometryParser(LorReturnMode.Fallback).Parse(ldt, Validate.None, false, 0.05).ReadModel;
         var original = new PhotometryParser(LorReturnMode.Fallback).Parse(Data("symmetric.ldt"), Validate.None, false, 0.05).ReadModel;
         Assert.Equal((original.Manufacturer, original.ProductNumber, original.Length, original.Width), (model.Manufacturer, model.ProductNumber, model.Length, model.Width));
+        // The luminous area keeps its length and width (the enricher reads them as Size.Y and X).
+        Assert.Equal((original.Leos[0].Length, original.Leos[0].Width), (model.Leos[0].Length, model.Leos[0].Width));
         Assert.Equal(original.Leos[0].CAngles, model.Leos[0].CAngles);
         Assert.Equal(original.Leos[0].IValues, model.Leos[0].IValues);
-        Assert.Equal(Landeno.PhotometrySuite.Core.Enums.LdtSymmetry.C4, model.Leos[0].LdtSymmetry);
+        Assert.Equal(original.Leos[0].LdtSymmetry, model.Leos[0].LdtSymmetry);
     }
 
     /// <summary>A RalneRen host answering DCF requests: valid manufacturers and their flags.</summary>

@@ -158,8 +158,8 @@ public class Exporter : IExporter
 
         photometryData.ChangeModel.ProductName = leoItem.Name;
         // Scales sizes by 1000, so 0.6 becomes 600.
-        photometryData.ChangeModel.Leos[0].Length = leoItem.Size.X * 1000d;
-        photometryData.ChangeModel.Leos[0].Width = leoItem.Size.Y * 1000d;
+        photometryData.ChangeModel.Leos[0].Length = leoItem.Size.Y * 1000d;
+        photometryData.ChangeModel.Leos[0].Width = leoItem.Size.X * 1000d;
 
         photometryData.ChangeModel.Leos[0].HeightC0 = leoItem.HeightC0 * 1000;
         photometryData.ChangeModel.Leos[0].HeightC90 = leoItem.HeightC90 * 1000;
