@@ -5,29 +5,17 @@
 // stand-in switches this process's exporters to OTLP/HTTP through the standard OTel environment variable.
 using System.Collections.Concurrent;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace Stubs;
 
-public sealed class OtelCollector : IDisposable
+public sealed class OtelCollector : LocalHttpServer
 {
-    private readonly HttpListener _listener = new();
-
     public OtelCollector()
     {
         Environment.SetEnvironmentVariable("OTEL_EXPORTER_OTLP_PROTOCOL", "http/protobuf");
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Address = new Uri($"http://127.0.0.1:{port}/");
-        _listener.Prefixes.Add(Address.ToString());
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
     }
 
-    public Uri Address { get; }
     public bool Healthy { get; set; } = true;
     public ConcurrentQueue<Export> Exports { get; } = new();
 
@@ -36,25 +24,14 @@ public sealed class OtelCollector : IDisposable
     /// </summary>
     public List<Export> With(string text) => Exports.Where(e => e.Body.AsSpan().IndexOf(Encoding.UTF8.GetBytes(text)) >= 0).ToList();
 
-    private async Task ServeAsync()
+    protected override async Task AnswerAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try { context = await _listener.GetContextAsync(); }
-            catch (Exception) { return; }
-            using (var body = new MemoryStream())
-            {
-                await context.Request.InputStream.CopyToAsync(body);
-                if (context.Request.HttpMethod == "POST")
-                    Exports.Enqueue(new Export(context.Request.Url!.AbsolutePath, context.Request.Headers["Authorization"], body.ToArray()));
-                context.Response.StatusCode = context.Request.HttpMethod == "POST" || Healthy ? 200 : 503;
-            }
-            context.Response.Close();
-        }
+        using var body = new MemoryStream();
+        await context.Request.InputStream.CopyToAsync(body);
+        if (context.Request.HttpMethod == "POST")
+            Exports.Enqueue(new Export(context.Request.Url!.AbsolutePath, context.Request.Headers["Authorization"], body.ToArray()));
+        context.Response.StatusCode = context.Request.HttpMethod == "POST" || Healthy ? 200 : 503;
     }
-
-    public void Dispose() => _listener.Close();
 
     public record Export(string Path, string? Authorization, byte[] Body);
 }
