@@ -19,9 +19,5 @@ public class ProductClass(IUldProduct uldProduct) : Product(uldProduct);
 /// </summary>
 public class StaticCollection(Array items) : IEnumerable
 {
-    public int Count => items.Length;
-
-    public object? this[int index] => items.GetValue(index);
-
     public IEnumerator GetEnumerator() => items.GetEnumerator();
 }
