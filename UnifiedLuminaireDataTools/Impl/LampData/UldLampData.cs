@@ -4,16 +4,14 @@ using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
 namespace UnifiedLuminaireDataTools.Impl.LampData;
 
 /// <summary>
-/// Lamps of a light-emitting object. Creating one does not add it to <see cref="Parent"/>'s lamp data.
+/// Lamps of a light-emitting object. Creating one does not add it to the object's lamp data: the
+/// caller adds it, and nothing reads the link back.
 /// </summary>
 public class UldLampData : IUldLampData
 {
     public UldLampData(IUldLightEmittingObject parent)
     {
-        Parent = parent;
     }
-
-    public IUldLightEmittingObject Parent { get; }
 
     public int NoLamps { get; set; }
 
