@@ -40,7 +40,7 @@ namespace DcfCommunication
     {
         private readonly List<WrappedMessage> _parts = [];
 
-        public string Name => name;
+        private string Name => name;
 
         public WrappedMessage Add(WrappedMessage part)
         {
