@@ -4,14 +4,13 @@ using Landeno.Ralneren.UnifiedLuminaireData;
 using LuminaireDataTools.Impl;
 using M3DToolBoxLegacy.Impl.Exceptions;
 using UnifiedLuminaireDataTools.Abstract;
+using static Program.Tests.LuminaireDataTests;
 
 namespace Program.Tests;
 
 /// <summary>003's COM helpers called as the host program RalneRen calls them.</summary>
 public class ComHelperTests
 {
-    private static string TempFile(string extension) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
-
     private static IUldProduct Uld(string manufacturer, int articleId, string name = "")
     {
         var product = UldCreator.DefaultInstance.CreateEmptyUld();

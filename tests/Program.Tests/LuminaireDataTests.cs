@@ -23,7 +23,7 @@ public class LuminaireDataTests
 
     private static string Data(string name) => Path.Combine(AppContext.BaseDirectory, "data", "photometry", name);
 
-    private static string TempFile(string extension, byte[]? content = null)
+    internal static string TempFile(string extension, byte[]? content = null)
     {
         var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
         if (content != null)

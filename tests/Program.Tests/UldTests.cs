@@ -12,13 +12,12 @@ using UnifiedLuminaireDataTools.Impl.LightEmittingObj;
 using UnifiedLuminaireDataTools.Impl.Photometry;
 using UnifiedLuminaireDataTools.Impl.Sld;
 using UnifiedLuminaireDataTools.Impl.Spectrum;
+using static Program.Tests.LuminaireDataTests;
 
 namespace Program.Tests;
 
 public class UldTests
 {
-    private static string TempFile(string extension) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
-
     private static UldProduct CreateProduct(int articleId)
     {
         var product = new UldProduct { Manufacturer = "Acme", ArticleId = articleId, CreatorFlag = UldCreatorFlag.PhotometrySuiteEngineering };
