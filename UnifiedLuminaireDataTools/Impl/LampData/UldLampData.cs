@@ -4,8 +4,8 @@ using UnifiedLuminaireDataTools.Abstract.LightEmittingObj;
 namespace UnifiedLuminaireDataTools.Impl.LampData;
 
 /// <summary>
-/// Lamps of a light-emitting object. Creating one does not add it to the object's lamp data: the
-/// caller adds it, and nothing reads the link back.
+/// Lamps of a light-emitting object. Creating one does not add it to the object's lamp data (the
+/// caller adds it), and the lamps keep no link to the object: no caller asks for it.
 /// </summary>
 public class UldLampData : IUldLampData
 {
