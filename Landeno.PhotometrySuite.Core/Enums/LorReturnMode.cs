@@ -2,8 +2,7 @@ namespace Landeno.PhotometrySuite.Core.Enums;
 
 /// <summary>
 /// Which light output ratio (LOR) a photometry returns: the one its file declares or the one
-/// integrated from its light distribution. 004 and 006 spelled the "as declared" mode All and
-/// ReturnAny; it is declared once, as ReturnAny.
+/// integrated from its light distribution.
 /// </summary>
 public enum LorReturnMode
 {

@@ -1,16 +1,8 @@
 namespace Landeno.PhotometrySuite.Core.Interfaces;
 
+/// <summary>
+/// An equipment as a change model holds it; its values are set when it is built.
+/// </summary>
 public interface IEquipmentMutable : IEquipmentImmutable
 {
-    new int Count { get; set; }
-
-    new string LampName { get; set; }
-
-    new double LuminousFlux { get; set; }
-
-    new string CCT { get; set; }
-
-    new string CRI { get; set; }
-
-    new double ConnectedLoad { get; set; }
 }

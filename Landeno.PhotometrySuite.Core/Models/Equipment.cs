@@ -5,15 +5,15 @@ namespace Landeno.PhotometrySuite.Core.Models;
 public class Equipment(int count, string lampName, double luminousFlux, string cct, string cri, double connectedLoad)
     : IEquipmentMutable
 {
-    public int Count { get; set; } = count;
+    public int Count { get; } = count;
 
-    public string LampName { get; set; } = lampName;
+    public string LampName { get; } = lampName;
 
-    public double LuminousFlux { get; set; } = luminousFlux;
+    public double LuminousFlux { get; } = luminousFlux;
 
-    public string CCT { get; set; } = cct;
+    public string CCT { get; } = cct;
 
-    public string CRI { get; set; } = cri;
+    public string CRI { get; } = cri;
 
-    public double ConnectedLoad { get; set; } = connectedLoad;
+    public double ConnectedLoad { get; } = connectedLoad;
 }

@@ -85,9 +85,9 @@ public class LightDistribution : ILightDistribution, ILightDistributionCalculato
 
     public double ConversionFactor { get; set; } = 1.0;
 
-    public double LorTolerance { get; }
+    internal double LorTolerance { get; }
 
-    public IntegratedFluxes IntegratedFluxes
+    internal IntegratedFluxes IntegratedFluxes
     {
         get
         {
@@ -222,7 +222,7 @@ public class LightDistribution : ILightDistribution, ILightDistributionCalculato
         for (var i = 0; i < nc; i++)
         {
             var weight = nc == 1 ? 2 * Math.PI
-                : ToRadian(((i == nc - 1 ? CAngles[0] + 360 : CAngles[i + 1]) - (i == 0 ? CAngles[nc - 1] - 360 : CAngles[i - 1])) / 2);
+                : (((i == nc - 1 ? CAngles[0] + 360 : CAngles[i + 1]) - (i == 0 ? CAngles[nc - 1] - 360 : CAngles[i - 1])) / 2).ToRadian();
             for (var j = 0; j + 1 < GAngles.Length; j++)
             {
                 double a = GAngles[j], b = GAngles[j + 1], ia = Value(i, j), ib = Value(i, j + 1);
@@ -247,7 +247,7 @@ public class LightDistribution : ILightDistribution, ILightDistributionCalculato
     // ∫ I(g) sin g dg from a to b (degrees) for I linear from ia to ib.
     private static double Zone(double a, double b, double ia, double ib)
     {
-        double ra = ToRadian(a), rb = ToRadian(b), h = rb - ra;
+        double ra = a.ToRadian(), rb = b.ToRadian(), h = rb - ra;
         return ia * (Math.Cos(ra) - Math.Cos(rb)) + (ib - ia) / h * (Math.Sin(rb) - Math.Sin(ra) - h * Math.Cos(rb));
     }
 
@@ -266,8 +266,6 @@ public class LightDistribution : ILightDistribution, ILightDistributionCalculato
         0.5 * (2 * p1 + (p2 - p0) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * t * t + (3 * p1 - p0 - 3 * p2 + p3) * t * t * t);
 
     private static double Lerp(double a, double b, double t) => a + (b - a) * t;
-
-    private static double ToRadian(double degree) => degree * Math.PI / 180;
 
     private static double Normalize(double angle)
     {

@@ -42,10 +42,8 @@ public class PhotometryData : IPhotometryData
 
     private sealed class PhotometryCalculations(PhotometryModel model, LorReturnMode lorReturnMode) : IPhotometryCalculations
     {
-        private static readonly LightDistribution Empty = new(null, [], [], [], LdtSymmetry.D, 0, false, 0);
-
         // Read on every call: the change model may swap or edit the LEO after construction.
-        private LightDistribution Distribution => model.Leos.FirstOrDefault()?.Photometry as LightDistribution ?? Empty;
+        private LightDistribution Distribution => (LightDistribution)model.Leos[0].Photometry;
 
         public IntegratedFluxes IntegratedFluxes => Distribution.IntegratedFluxes;
 

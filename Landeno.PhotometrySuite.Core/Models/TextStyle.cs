@@ -12,22 +12,19 @@ public class TextStyle
     {
     }
 
-    /// <summary>Copies every value of <paramref name="source"/>.</summary>
+    /// <summary>Copies every settable value of <paramref name="source"/>.</summary>
     public TextStyle(TextStyle source)
     {
         FontSize = source.FontSize;
         FontName = source.FontName;
         FontWeight = source.FontWeight;
-        FontType = source.FontType;
         FontColor = source.FontColor;
         Background = source.Background;
-        BoxOrigin = source.BoxOrigin;
         TextAlignment = source.TextAlignment;
         VerticalTextAlignment = source.VerticalTextAlignment;
         DrawCellFrame = source.DrawCellFrame;
         FrameColor = source.FrameColor;
         FrameThickness = source.FrameThickness;
-        Padding = source.Padding;
         Digits = source.Digits;
         Prefix = source.Prefix;
         Suffix = source.Suffix;
