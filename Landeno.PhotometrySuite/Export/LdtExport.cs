@@ -1,7 +1,7 @@
 using System.Globalization;
 using System.Text;
-using Landeno.PhotometrySuite.Core.Enums;
 using Landeno.PhotometrySuite.Core.Interfaces;
+using Landeno.PhotometrySuite.Import.Parser;
 
 namespace Landeno.PhotometrySuite.Export;
 
@@ -42,15 +42,7 @@ public class LdtExport
         Add(light.CAngles.Cast<object>().ToArray());
         Add(light.GAngles.Cast<object>().ToArray());
 
-        // The planes Mc1..Mc2 of the symmetry (counted from 1, round the circle), as the parser takes them.
-        var (first, last) = light.Symmetry switch
-        {
-            LdtSymmetry.C => (1, 1),
-            LdtSymmetry.B => (1, nc / 2 + 1),
-            LdtSymmetry.C2 => (3 * nc / 4 + 1, 3 * nc / 4 + 1 + nc / 2),
-            LdtSymmetry.C4 => (1, nc / 4 + 1),
-            _ => (1, nc),
-        };
+        var (first, last) = PhotometryParser.GivenPlanes(light.Symmetry, nc);
         for (var m = first - 1; m < last; m++)
             Add(light.IValues.Skip(m % nc * ng).Take(ng).Cast<object>().ToArray());
 

@@ -21,12 +21,9 @@ public class PhotometryFileTypeDetector : IPhotometryFileTypeDetector
 
     public PhotometryFileType GetPhotometryTypeByContent(Stream stream)
     {
-        var start = stream.CanSeek ? stream.Position : 0;
+        var start = stream.Position;
         var lines = PhotometryText.ReadLines(stream);
-        if (stream.CanSeek)
-        {
-            stream.Position = start;
-        }
+        stream.Position = start;
 
         return IsIes(lines) ? PhotometryFileType.Ies
             : IsLdt(lines) ? PhotometryFileType.Eulumdat
@@ -35,12 +32,12 @@ public class PhotometryFileTypeDetector : IPhotometryFileTypeDetector
 #pragma warning restore CS0618
 
     // LM-63-1991 and later open with "IESNA"; every version has a TILT= line before the numbers.
-    internal static bool IsIes(string[] lines) =>
+    private static bool IsIes(string[] lines) =>
         lines.FirstOrDefault(l => l.Trim().Length > 0)?.TrimStart().StartsWith("IESNA", StringComparison.OrdinalIgnoreCase) == true
         || lines.Any(l => l.TrimStart().StartsWith("TILT=", StringComparison.OrdinalIgnoreCase));
 
     // Eulumdat: lines 2..7 hold type (0..4), symmetry (0..4), Nc, Dc, Ng, Dg; the header has 26 lines.
-    internal static bool IsLdt(string[] lines)
+    private static bool IsLdt(string[] lines)
     {
         if (lines.Length < 26)
         {

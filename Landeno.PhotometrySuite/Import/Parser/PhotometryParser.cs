@@ -24,37 +24,14 @@ public class PhotometryParser(LorReturnMode lorReturnMode) : IPhotometryParser
 
     public IPhotometryData Parse(string file, Validate validate, bool convertToAbsolute, double lorTolerance)
     {
-        Stream stream;
-        try
-        {
-            stream = File.OpenRead(file);
-        }
-        catch (Exception e) when (e is IOException or UnauthorizedAccessException or ArgumentException)
-        {
-            throw new ParserException($"Cannot open {file}.", e);
-        }
-
-        using (stream)
-        {
-            var type = _detector.GetPhotometryTypeByExtension(file);
-            return Parse(stream, type is PhotometryFileType.Eulumdat or PhotometryFileType.Ies ? type : _detector.GetPhotometryTypeByContent(stream),
-                convertToAbsolute, lorTolerance);
-        }
+        using var stream = File.OpenRead(file);
+        var type = _detector.GetPhotometryTypeByExtension(file);
+        return Parse(stream, type is PhotometryFileType.Eulumdat or PhotometryFileType.Ies ? type : _detector.GetPhotometryTypeByContent(stream),
+            convertToAbsolute, lorTolerance);
     }
 
-    public IPhotometryData Parse(Stream stream, Validate validate, bool convertToAbsolute, double lorTolerance)
-    {
-        // Detection reads the text first, so a stream that cannot go back is buffered.
-        using var seekable = stream.CanSeek ? null : new MemoryStream();
-        if (seekable is not null)
-        {
-            stream.CopyTo(seekable);
-            seekable.Position = 0;
-        }
-
-        var source = seekable ?? stream;
-        return Parse(source, _detector.GetPhotometryTypeByContent(source), convertToAbsolute, lorTolerance);
-    }
+    public IPhotometryData Parse(Stream stream, Validate validate, bool convertToAbsolute, double lorTolerance) =>
+        Parse(stream, _detector.GetPhotometryTypeByContent(stream), convertToAbsolute, lorTolerance);
 
     private PhotometryData Parse(Stream stream, PhotometryFileType type, bool convertToAbsolute, double lorTolerance)
     {
@@ -138,16 +115,8 @@ public class PhotometryParser(LorReturnMode lorReturnMode) : IPhotometryParser
         var cAngles = reader.Numbers(nc);
         var gAngles = reader.Numbers(ng);
 
-        // The planes the file holds for its symmetry (Mc1..Mc2, counted from 1 and round the circle).
         var symmetry = isym is >= 0 and <= 4 ? (LdtSymmetry)isym : throw new FormatException($"Symmetry indicator {isym} is not 0..4.");
-        var (first, last) = isym switch
-        {
-            1 => (1, 1),
-            2 => (1, nc / 2 + 1),
-            3 => (3 * nc / 4 + 1, 3 * nc / 4 + 1 + nc / 2),
-            4 => (1, nc / 4 + 1),
-            _ => (1, nc),
-        };
+        var (first, last) = GivenPlanes(symmetry, nc);
         var given = Enumerable.Range(first - 1, last - first + 1)
             .Select(m => nc == 0 ? 0 : cAngles[m % nc]).ToArray();
         var values = reader.Numbers(given.Length * ng);
@@ -240,6 +209,16 @@ public class PhotometryParser(LorReturnMode lorReturnMode) : IPhotometryParser
         return new Distribution(cAngles, gAngles, values.Select(v => v * scale).ToArray(), symmetry, flux, isAbsolute, 1.0,
             [model.Length, model.Width, height, height, height, height]);
     }
+
+    /// <summary>The planes an LDT file holds for its symmetry: Mc1..Mc2, counted from 1 and round the circle of nc planes.</summary>
+    internal static (int First, int Last) GivenPlanes(LdtSymmetry symmetry, int nc) => symmetry switch
+    {
+        LdtSymmetry.C => (1, 1),
+        LdtSymmetry.B => (1, nc / 2 + 1),
+        LdtSymmetry.C2 => (3 * nc / 4 + 1, 3 * nc / 4 + 1 + nc / 2),
+        LdtSymmetry.C4 => (1, nc / 4 + 1),
+        _ => (1, nc),
+    };
 
     /// <summary>Reads a file's fields one after the other: lines of LDT, tokens of IES.</summary>
     private sealed class LineReader(string[] items)
