@@ -57,7 +57,7 @@ static class PhotometryOutputCommands
         var fluxes = data.Calculations.IntegratedFluxes;
         var downward = data.ReadModel.Leos[0].IsAbsolutePhotometry ? fluxes.Below : fluxes.NormalizedBelow;
         for (var i = 0; i < 10; i++)
-            Console.WriteLine($"k {LiTGMethod.RoomIndices[i],4}: workplane {direct.ValuesForWorkplane[i],8:F1}, ceiling {direct.ValuesForCeiling[i],7:F1}, "
+            Console.WriteLine($"room index {i + 1,2} of 10: workplane {direct.ValuesForWorkplane[i],8:F1}, ceiling {direct.ValuesForCeiling[i],7:F1}, "
                 + $"direct ratio {direct.ValuesForWorkplane[i] / downward:F3} (file: {data.ReadModel.DirectRatios[i]:F3})");
     }
 }

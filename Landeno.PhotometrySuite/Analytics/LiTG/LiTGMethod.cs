@@ -13,7 +13,7 @@ namespace Landeno.PhotometrySuite.Analytics.LiTG;
 public class LiTGMethod : ILiTGMethod
 {
     /// <summary>The room indices k = a·b / (h·(a+b)) an LDT file gives direct ratios for.</summary>
-    public static readonly double[] RoomIndices = [0.6, 0.8, 1.0, 1.25, 1.5, 2.0, 2.5, 3.0, 4.0, 5.0];
+    private static readonly double[] RoomIndices = [0.6, 0.8, 1.0, 1.25, 1.5, 2.0, 2.5, 3.0, 4.0, 5.0];
 
     private const int CStep = 5;
 
