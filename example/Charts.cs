@@ -38,8 +38,9 @@ static class ChartsCommands
         var back = GlareRatingGridChartSettings.CreateFromXml(args[0]);
         foreach (var (name, g) in new[] { ("written", s), ("read back", back) })
         {
-            Console.WriteLine($"{name}: radius {g.Radius}, gaps {g.PointDistanceX}/{g.PointDistanceY}, size {g.Width}x{g.Height}, viewport {g.GetViewport()}");
-            Console.WriteLine($"  observers at {string.Join(" ", g.Observers.Select(o => o.Position))}");
+            var box = g.GetViewport();
+            Console.WriteLine($"{name}: radius {g.Radius}, gaps {g.PointDistanceX}/{g.PointDistanceY}, size {g.Width}x{g.Height}, viewport {box.Left},{box.Top} to {box.Right},{box.Bottom}");
+            Console.WriteLine($"  observers at {string.Join(" ", g.Observers.Select(o => $"({o.Position.X}, {o.Position.Y})"))}");
         }
     }
 
@@ -55,7 +56,8 @@ static class ChartsCommands
     {
         var a = new Size2D((float)D(args[0]), (float)D(args[1]));
         var b = new Size2D((float)D(args[2]), (float)D(args[3]));
-        Console.WriteLine($"a + b = {a + b}, a - b = {a - b}, (a - b) whole = {(a - b).ToSizeI()}, as point {(Point2D)a}");
+        var p = (Point2D)a;
+        Console.WriteLine($"a + b = {a + b}, a - b = {a - b}, (a - b) whole = {(a - b).ToSizeI()}, as point ({p.X}, {p.Y})");
     }
 
     [Command("bbox", "<x y w h> <x y w h>  (do two bounding boxes collide?)")]

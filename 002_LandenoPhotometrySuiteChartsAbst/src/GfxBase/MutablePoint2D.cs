@@ -8,6 +8,4 @@ public sealed class MutablePoint2D(int x, int y)
     public int X { get; set; } = x;
 
     public int Y { get; set; } = y;
-
-    public override string ToString() => $"({X}, {Y})";
 }

@@ -8,6 +8,4 @@ public readonly struct Point2D(float x, float y)
     public float X { get; } = x;
 
     public float Y { get; } = y;
-
-    public override string ToString() => $"({X}, {Y})";
 }

@@ -8,6 +8,4 @@ public readonly struct Point2DI(int x, int y)
     public int X { get; } = x;
 
     public int Y { get; } = y;
-
-    public override string ToString() => $"({X}, {Y})";
 }

@@ -8,8 +8,8 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.GfxBase;
 /// </summary>
 public sealed class Polyline : Shape
 {
-	public Polyline(IReadOnlyList<Point2D> points, StrokeAndFillStyle strokeAndFill, bool isClosed = false, ClipPath clipPath = null)
-		: base(clipPath)
+	public Polyline(IReadOnlyList<Point2D> points, StrokeAndFillStyle strokeAndFill, bool isClosed = false)
+		: base(null)
 	{
 		Points = points;
 		StrokeAndFillStyle = strokeAndFill;
@@ -18,9 +18,9 @@ public sealed class Polyline : Shape
 
 	public IReadOnlyList<Point2D> Points { get; }
 
-	public StrokeAndFillStyle StrokeAndFillStyle { get; set; }
+	public StrokeAndFillStyle StrokeAndFillStyle { get; }
 
-	public bool IsClosed { get; set; }
+	public bool IsClosed { get; }
 
 	/// <see cref = "Shape" />
 	public override void Draw(IGfxDevice gfx)

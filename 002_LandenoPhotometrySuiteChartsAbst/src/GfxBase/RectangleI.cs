@@ -13,6 +13,4 @@ public readonly struct RectangleI(int left, int top, int right, int bottom)
     public int Right { get; } = right;
 
     public int Bottom { get; } = bottom;
-
-    public override string ToString() => $"{{Left={Left}, Top={Top}, Right={Right}, Bottom={Bottom}}}";
 }
