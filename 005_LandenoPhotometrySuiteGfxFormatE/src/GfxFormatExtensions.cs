@@ -12,7 +12,7 @@ public static class GfxFormatExtensions
 	extension(GfxFormat format)
 	{
 		// Each call builds a new renderer; Png and Jpeg share BitmapRenderer, which gets the
-		// format. Unlisted values (Bmp, combined flags; the enum has no Pdf) throw ArgumentOutOfRangeException.
+		// format. Unlisted values throw ArgumentOutOfRangeException.
 		public IRenderer GetRenderer() =>
 			format switch
 			{
