@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Text;
 using Landeno.PhotometrySuite.Core.Interfaces;
+using Landeno.PhotometrySuite.Core.Models;
 using Landeno.PhotometrySuite.Import.Parser;
 
 namespace Landeno.PhotometrySuite.Export;
@@ -28,16 +29,13 @@ public class LdtExport
         Add(100 * fluxes.GetDownwardPercentage(), 100 * data.Calculations.GetLightOutputRatio(), light.ConversionFactor, model.Metadata.Tilt);
 
         // Without equipment one lamp set carries the distribution's flux, so that relative values keep their reference.
-        var sets = model.Equipments.Count > 0
-            ? model.Equipments.Select(e => (e.Count, e.LampName, e.LuminousFlux, e.CCT, e.CRI, e.ConnectedLoad)).ToList()
-            : [(1, "", light.Flux, "", "", 0.0)];
+        var sets = model.Equipments.Count > 0 ? model.Equipments : [new Equipment(1, "", light.Flux, "", "", 0)];
         Add(sets.Count);
-        Add(sets.Select(s => (object)(light.IsAbsolute ? -Math.Abs(s.Item1) : s.Item1)).ToArray());
-        Add(sets.Select(s => (object)s.Item2).ToArray());
-        Add(sets.Select(s => (object)s.Item3).ToArray());
-        Add(sets.Select(s => (object)s.Item4).ToArray());
-        Add(sets.Select(s => (object)s.Item5).ToArray());
-        Add(sets.Select(s => (object)s.Item6).ToArray());
+        // Each field holds one line per set.
+        Func<IEquipmentImmutable, object>[] fields =
+            [e => light.IsAbsolute ? -Math.Abs(e.Count) : e.Count, e => e.LampName, e => e.LuminousFlux, e => e.CCT, e => e.CRI, e => e.ConnectedLoad];
+        foreach (var field in fields)
+            Add(sets.Select(field).ToArray());
         Add(Enumerable.Range(0, 10).Select(k => (object)(k < model.DirectRatios.Length ? model.DirectRatios[k] : 0)).ToArray());
         Add(light.CAngles.Cast<object>().ToArray());
         Add(light.GAngles.Cast<object>().ToArray());
