@@ -11,10 +11,11 @@ static class OfflineCommands
     {
         var reader = new ConfigurationReader();
         var raw = reader.ReadConfiguration(File.ReadAllText(args.ElementAtOrDefault(1) ?? "010_LandenoPlugInsStandardOffline/src/Resources/Configuration.xml"));
-        var config = reader.LocalizeConfiguration(raw, args.Length > 0 ? int.Parse(args[0]) : raw.SupportedLanguages[0]);
+        var languageId = args.Length > 0 ? int.Parse(args[0]) : raw.SupportedLanguages[0];
+        var config = reader.LocalizeConfiguration(raw, languageId);
         Console.WriteLine($"opk {raw.ManufacturerOpkName}, dcf {raw.DcfGuid}, languages {string.Join(" ", raw.SupportedLanguages)}");
         Console.WriteLine($"comprehensive search {config.ComprehensiveSearch}, manufacturer info from '{config.DatabaseForManufacturerInfo}', countries '{string.Join(" ", config.AllowedCountries)}'");
-        Console.WriteLine($"language {config.LanguageId}: '{config.Title}' / '{config.LicenseInvalidMessage}' / '{config.CountryNotAllowedMessage}'");
+        Console.WriteLine($"language {languageId}: '{config.Title}' / '{config.LicenseInvalidMessage}' / '{config.CountryNotAllowedMessage}'");
         Console.WriteLine($"colours {config.HoverButtonForeground} {config.HoverButtonBackground} {config.Background} {config.HeaderColor} {config.Foreground} {config.LinkTextColor}");
     }
 

@@ -38,7 +38,6 @@ public class ConfigurationReader
 
         return new LocalizedConfiguration
         {
-            LanguageId = languageId,
             ManufacturerOpkName = rawConfiguration.ManufacturerOpkName,
             DcfGuid = rawConfiguration.DcfGuid,
             ComprehensiveSearch = rawConfiguration.ComprehensiveSearch,

@@ -6,7 +6,6 @@ namespace Landeno.PlugIns.Backend.Configuration;
 /// </summary>
 public class LocalizedConfiguration
 {
-    public int LanguageId { get; init; }
     public string ManufacturerOpkName { get; init; } = string.Empty;
     public string DcfGuid { get; init; } = string.Empty;
     public bool ComprehensiveSearch { get; init; }

@@ -11,7 +11,7 @@ namespace Landeno.PlugIns.Backend.PathFinding;
 /// </summary>
 public class SearchTableLocator(ILoggerFactory loggerFactory, InstrumentationSource instrumentationSource)
 {
-    public const string SearchTableFileName = "SearchTable.xml";
+    private const string SearchTableFileName = "SearchTable.xml";
 
     private readonly ILogger _logger = loggerFactory.CreateLogger<SearchTableLocator>();
 

@@ -27,7 +27,7 @@ public class BackendConfigurationTests
     {
         var config = Reader.LocalizeConfiguration(Raw, languageId);
 
-        Assert.Equal((languageId, title, licenseInvalidMessage), (config.LanguageId, config.Title, config.LicenseInvalidMessage));
+        Assert.Equal((title, licenseInvalidMessage), (config.Title, config.LicenseInvalidMessage));
         Assert.NotEmpty(config.CountryNotAllowedMessage);
         Assert.Equal(("ExampleVendor", Raw.DcfGuid, "#FF1F4E79"), (config.ManufacturerOpkName, config.DcfGuid, config.HeaderColor));
     }
