@@ -17,8 +17,7 @@ public class PlugInUpdater(IDatahubTelemetryProvider telemetryProvider, List<Sea
     /// <summary>The catalogues found with an update by the last <see cref="CheckForUpdates"/>.</summary>
     public List<SearchTableLocationInformation> DatabasesWithUpdates { get; private set; } = [];
 
-    /// <summary>Whether any catalogue has an update.</summary>
-    public bool CheckForUpdates()
+    public void CheckForUpdates()
     {
         var updatesFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
             "RalneRen Plugins", manufacturerOpkName, "Updates");
@@ -31,6 +30,5 @@ public class PlugInUpdater(IDatahubTelemetryProvider telemetryProvider, List<Sea
         }).ToList();
 
         _logger.LogInformation("{Count} catalogue updates in {UpdatesFolder}", DatabasesWithUpdates.Count, updatesFolder);
-        return DatabasesWithUpdates.Count > 0;
     }
 }
