@@ -78,6 +78,5 @@ public static class StructureEnums
     {
         DoNotOverride,
         Rectangular,
-        Circular,
     }
 }

@@ -21,7 +21,7 @@ public class MicrosoftLoggerFactory(Microsoft.Extensions.Logging.ILoggerFactory 
 }
 
 /// <summary>Writes to a Microsoft.Extensions.Logging logger.</summary>
-public class MicrosoftLogger(Microsoft.Extensions.Logging.ILogger logger) : ILogger
+internal sealed class MicrosoftLogger(Microsoft.Extensions.Logging.ILogger logger) : ILogger
 {
     public void Warn(Exception exception, string message) => logger.LogWarning(exception, "{Message}", message);
 }

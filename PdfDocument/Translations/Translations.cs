@@ -31,6 +31,6 @@ public static class Translations
     public static string EmergencyLightingOnly => Get(nameof(EmergencyLightingOnly), CultureInfo.CurrentUICulture.LCID);
 
     /// <summary>The text in the language of an LCID; languages other than German get English.</summary>
-    public static string Get(string name, int langId) =>
+    internal static string Get(string name, int langId) =>
         (langId & 0x3FF) == German ? Texts[name].German : Texts[name].English;
 }
