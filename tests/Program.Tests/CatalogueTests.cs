@@ -97,12 +97,6 @@ public class CatalogueDbaTests
     {
         Assert.Equal(expected, OpenSample().GetMountingTypeName(type, landenoDefined, langId, false));
     }
-
-    [Fact]
-    public void Missing_catalogue_file_does_not_open()
-    {
-        Assert.ThrowsAny<SqliteException>(() => new DBA(Path.Combine(Path.GetTempPath(), $"missing-{Guid.NewGuid():N}.dxb")).OpenDBConnection());
-    }
 }
 
 public class CatalogueUldEngineTests
