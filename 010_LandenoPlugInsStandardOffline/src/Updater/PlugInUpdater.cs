@@ -14,21 +14,18 @@ public class PlugInUpdater(IDatahubTelemetryProvider telemetryProvider, List<Sea
     private const string CatalogueFile = "Catalogue.dxb";
     private readonly ILogger _logger = telemetryProvider.DatahubLoggerFactory.CreateLogger<PlugInUpdater>();
 
-    /// <summary>The catalogues found with an update by the last <see cref="CheckForUpdates"/>.</summary>
-    public List<SearchTableLocationInformation> DatabasesWithUpdates { get; private set; } = [];
-
     public void CheckForUpdates()
     {
         var updatesFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
             "RalneRen Plugins", manufacturerOpkName, "Updates");
 
-        DatabasesWithUpdates = allDatabases.Where(database =>
+        var updates = allDatabases.Count(database =>
         {
             var catalogueFolder = Path.GetDirectoryName(database.SearchTablePath) ?? string.Empty;
             var update = new FileInfo(Path.Combine(updatesFolder, Path.GetFileName(catalogueFolder), CatalogueFile));
             return update.Exists && update.LastWriteTimeUtc > File.GetLastWriteTimeUtc(Path.Combine(catalogueFolder, CatalogueFile));
-        }).ToList();
+        });
 
-        _logger.LogInformation("{Count} catalogue updates in {UpdatesFolder}", DatabasesWithUpdates.Count, updatesFolder);
+        _logger.LogInformation("{Count} catalogue updates in {UpdatesFolder}", updates, updatesFolder);
     }
 }

@@ -13,7 +13,7 @@ namespace Landeno.PlugIns.Standard.Offline.View;
 /// <summary>
 /// Lists the luminaires of the opened catalogues and offers the other catalogues. The colours come
 /// from brushes App adds to the window's resources after building it (Background, Foreground,
-/// HeaderColor, LinkTextColor, ...), so they are taken as dynamic resources and not defined here.
+/// HeaderColor, ...), so they are taken as dynamic resources and not defined here.
 /// </summary>
 public class MainWindow : Window
 {
@@ -47,15 +47,9 @@ public class MainWindow : Window
             }
         };
 
-        var updates = new TextBlock { Margin = new Thickness(8), VerticalAlignment = VerticalAlignment.Center };
-        updates.SetResourceReference(TextBlock.ForegroundProperty, "LinkTextColor");
-        // App creates the updater before the window, so its result is known here.
-        updates.Text = string.Join(", ", updater.DatabasesWithUpdates.Select(d => d.DatabaseLabel));
-
         var header = new DockPanel();
         header.SetResourceReference(Panel.BackgroundProperty, "HeaderColor");
         header.Children.Add(_catalogues);
-        header.Children.Add(updates);
         var root = new DockPanel();
         DockPanel.SetDock(header, Dock.Top);
         DockPanel.SetDock(_status, Dock.Bottom);
