@@ -38,7 +38,7 @@ public class TelemetryTrackingTests
         var (provider, usage) = Start(collector, folder, "first-run");
         // Lets the activation's background send of earlier records find the folder empty; had it
         // leased this run's blob, the blob would stay locked until the storage's maintenance.
-        await Task.Delay(300);
+        await Task.Delay(1000);
         Assert.True(usage.TryTrack());
         Assert.False(await usage.TrySend());
         var kept = Assert.Single(Blobs(folder));
