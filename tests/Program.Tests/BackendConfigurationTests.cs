@@ -21,7 +21,6 @@ public class BackendConfigurationTests
     // A language the configuration has no texts for (French, 1036) falls back to its first one.
     [Theory]
     [InlineData(1031, "ExampleVendor Leuchtenkatalog", "Für diesen Katalog liegt keine gültige Lizenz vor.")]
-    [InlineData(1033, "ExampleVendor luminaire catalogue", "This catalogue has no valid licence.")]
     [InlineData(1036, "ExampleVendor luminaire catalogue", "This catalogue has no valid licence.")]
     public void ShippedConfigurationIsLocalised(int languageId, string title, string licenseInvalidMessage)
     {

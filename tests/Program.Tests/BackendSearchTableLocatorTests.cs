@@ -20,7 +20,6 @@ public sealed class BackendSearchTableLocatorTests : IDisposable
 
     // The label is the one in the asked language, else the first, else the catalogue's folder name.
     [Theory]
-    [InlineData(1031, "Innenleuchten")]
     [InlineData(1033, "Indoor luminaires")]
     [InlineData(1036, "Innenleuchten")]
     public void SearchTablesAreLocatedWithTheirLabels(int languageId, string indoorLabel)

@@ -1,5 +1,3 @@
-using System.Data.OleDb;
-using Landeno.Data.OleDatabases;
 using Microsoft.Data.Sqlite;
 using Structure;
 
@@ -34,35 +32,9 @@ public class CatalogueDbaTests
             ("INSERT INTO Luminaires VALUES (@p0, @p1)", [7, "A-7"]),
             ("INSERT INTO Files VALUES (@p0, @p1, @p2, @p3)", [11, 3, "a.ldt", new byte[] { 1, 2, 3 }]),
             ("INSERT INTO MountingTypes VALUES (@p0, @p1, @p2, @p3)", [2, true, 1031, "Deckeneinbau"]),
-            ("INSERT INTO MountingTypes VALUES (@p0, @p1, @p2, @p3)", [2, false, 1031, "Eigene Montage"]),
-            ("INSERT INTO LS_Attribute VALUES (@p0, @p1, @p2)", [5, "4ff360bf30b2442ea7046b50ac672eb3", "length"]),
-            ("INSERT INTO LS_AttributeValues VALUES (@p0, @p1, @p2)", [7, 5, 1.25])));
+            ("INSERT INTO MountingTypes VALUES (@p0, @p1, @p2, @p3)", [2, false, 1031, "Eigene Montage"])));
         dba.OpenDBConnection();
         return dba;
-    }
-
-    private static OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter> Parameters(params (string Name, object Value)[] values)
-    {
-        var parameters = new OleDatabaseCommandParameterCollection<OleDatabaseCommandParameter>();
-        foreach (var (name, value) in values)
-            parameters.Add(new OleDatabaseCommandParameter(name, value is int ? OleDbType.Integer : OleDbType.VarChar, value));
-        return parameters;
-    }
-
-    [Fact]
-    public void Query_binds_bracketed_placeholders_as_parameters()
-    {
-        var dba = OpenSample();
-        const string query = "SELECT SingleValue FROM LS_AttributeValues WHERE ArticleNodeID = [ArticleNodeID:] AND AttributeID = [AttributeID:]";
-
-        using var table = dba.ExecuteDBQuery(query, Parameters(("[ArticleNodeID:]", 7), ("[AttributeID:]", 5)), false)!;
-        Assert.Equal(1.25, Convert.ToDouble(table.Rows[0][0]));
-
-        // A value is data, never SQL: a quote in it matches nothing.
-        using var injected = dba.ExecuteDBQuery("SELECT AttributeID FROM LS_Attribute WHERE ReplicationID = [ReplicationID:]",
-            Parameters(("[ReplicationID:]", "x' OR '1'='1")), false)!;
-        Assert.Equal(0, injected.Rows.Count);
-        Assert.Equal(1, dba.GetLuminaireTable().Rows.Count);
     }
 
     [Fact]

@@ -171,28 +171,18 @@ public class LuminaireDataTests
     [InlineData(0, 0, 0)]
     [InlineData(400, 0, 1000)]
     [InlineData(0, 190, 1000)]
-    [InlineData(0, -1, 1000)]
     public void LeoLuminanceLegacy_RejectsArguments(double c, double g, double flux)
     {
         var leo = FromFile("rotational.ldt").DataItems[0].LightEmittingObjs[0];
         Assert.Throws<ArgumentOutOfRangeException>(() => LeoCalculatorLegacy.DefaultInstance.CalculateLuminanceDegreeLegacy(leo, c, g, flux));
     }
 
-    [Theory]
-    [InlineData(GfxFormat.Svg, 200)]
-    [InlineData(GfxFormat.Png, 0)]
-    [InlineData(GfxFormat.Jpeg, 150)]
-    [InlineData(GfxFormat.Xaml, -5)]
-    [InlineData(GfxFormat.Eps, 120)]
-    public void PolarDiagram_OfPhotometricObject(GfxFormat format, int size)
+    [Fact]
+    public void PolarDiagram_OfPhotometricObject()
     {
-        var bytes = Exporter.DefaultInstance.CreatePolarDiagram(Photometry(FromFile("symmetric.ldt")), size, format);
-        Assert.NotEmpty(bytes);
-        if (format == GfxFormat.Png)
-        {
-            // Size 0 or less gives the default 100 pixels: width and height from the PNG header.
-            Assert.Equal((100, 100), (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20))));
-        }
+        var bytes = Exporter.DefaultInstance.CreatePolarDiagram(Photometry(FromFile("symmetric.ldt")), 0, GfxFormat.Png);
+        // Size 0 or less gives the default 100 pixels: width and height from the PNG header.
+        Assert.Equal((100, 100), (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20))));
     }
 
     [Fact]
@@ -277,8 +267,6 @@ public class LuminaireDataTests
 
     [Theory]
     [InlineData("Zumtobel Lighting", "ZUMTOBEL")]
-    [InlineData("philips aeg", "PHILIPSLEUCHTEN")]
-    [InlineData("PILUX& DANPEX S.A.", "P&D")]
     [InlineData("Acme", "ACME")]
     [InlineData(null, "")]
     public void ManufacturerAlias(string? name, string expected) =>

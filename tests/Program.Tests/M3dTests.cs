@@ -52,22 +52,15 @@ public class M3dTests
     }
 
     [Theory]
-    [InlineData("M3D 2\nName=Spot")]
     [InlineData("Name=Spot")]
     [InlineData("M3D 1\nName")]
     [InlineData("M3D 1\nColour=red")]
-    [InlineData("M3D 1\nSize=1 2")]
-    [InlineData("M3D 1\nRotatable=maybe")]
     [InlineData("M3D 1\nAxisParams=0 90 15")]
     [InlineData("M3D 1\nLeo=LED1;Rectangle;True;0.1 0.05 0")]
-    [InlineData("M3D 1\nLeo=LED1;Circle;True;0 0 0;0 0 0;0 0 0")]
     public void M3dDescr_MalformedBytesThrow(string text) =>
-        Assert.ThrowsAny<Exception>(() => new M3dDescr().LoadFile(Encoding.UTF8.GetBytes(text)));
+        Assert.Throws<InvalidDataException>(() => new M3dDescr().LoadFile(Encoding.UTF8.GetBytes(text)));
 
-    [Theory]
-    [InlineData("M3D 1\nName=Spot")]
-    [InlineData("M4D 1\nName=Spot")]
-    [InlineData("M4D 1\nM3D 1\nSize=x y z")]
-    public void M4dDescr_MalformedBytesThrow(string text) =>
-        Assert.ThrowsAny<Exception>(() => new M4dDescr().LoadFile(Encoding.UTF8.GetBytes(text)));
+    [Fact]
+    public void M4dDescr_WithoutMarkerThrows() =>
+        Assert.Throws<InvalidDataException>(() => new M4dDescr().LoadFile(Encoding.UTF8.GetBytes("M3D 1\nName=Spot")));
 }

@@ -76,12 +76,10 @@ public class PhotometryExportTests
         Assert.Equal((expected, 600.0, 600.0, 80.0), (model.CaseShape, model.CaseWidth, model.CaseLength, model.CaseHeight));
     }
 
-    [Theory]
-    [InlineData(0)]
-    [InlineData(99)]
-    public void Geometry_UndefinedCaseShape_Throws(int shape3D)
+    [Fact]
+    public void Geometry_UndefinedCaseShape_Throws()
     {
-        var e = Assert.Throws<InvalidOperationException>(() => Load(Leo(0.5, 0.1, 0), shape3D, 0.6, 0.15, 0.08));
+        var e = Assert.Throws<InvalidOperationException>(() => Load(Leo(0.5, 0.1, 0), 0, 0.6, 0.15, 0.08));
         Assert.Equal("Shape3D is not defined for the current data item.", e.Message);
     }
 

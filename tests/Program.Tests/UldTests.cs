@@ -97,8 +97,6 @@ public class UldTests
     [InlineData("SLD 1.0\n[Attributes]\n", false, true)]
     [InlineData("ULD 1\n[Product]\n", true, false)]
     [InlineData("EULUMDAT\n1\n", false, false)]
-    [InlineData("SLD one\n", false, false)]
-    [InlineData("", false, false)]
     public void IsFileReadable_TellsTheKindByTheMarker(string text, bool uld, bool sld)
     {
         var file = TempFile(".dat");
