@@ -103,13 +103,7 @@ public sealed class PdfDocument : IDisposable
                     return;
                 EnsureRoom(normal.Spacing);
                 canvas!.DrawText(Translations.Get(label, langId), Margin, y + normal.Size, SKTextAlign.Left, normal, greyPaint);
-                var valueX = Margin + 130;
-                foreach (var line in Wrap(value, normal, ContentWidth - 130))
-                {
-                    EnsureRoom(normal.Spacing);
-                    canvas!.DrawText(line, valueX, y + normal.Size, SKTextAlign.Left, normal, textPaint);
-                    y += normal.Spacing;
-                }
+                WriteWrapped(value, normal, textPaint, Margin + 130);
             }
         }
         document = null;
@@ -160,12 +154,13 @@ public sealed class PdfDocument : IDisposable
         y = top + heading.Spacing + BoxSize + 12;
     }
 
-    private void WriteWrapped(string text, SKFont font, SKPaint paint)
+    /// <summary>Writes the text from <paramref name="x"/> to the right margin, wrapped.</summary>
+    private void WriteWrapped(string text, SKFont font, SKPaint paint, float x = Margin)
     {
-        foreach (var line in Wrap(text, font, ContentWidth))
+        foreach (var line in Wrap(text, font, PageWidth - Margin - x))
         {
             EnsureRoom(font.Spacing);
-            canvas!.DrawText(line, Margin, y + font.Size, SKTextAlign.Left, font, paint);
+            canvas!.DrawText(line, x, y + font.Size, SKTextAlign.Left, font, paint);
             y += font.Spacing;
         }
     }
