@@ -11,6 +11,6 @@ public struct LmfTableRow(double interval, double[] values)
 
     public override string ToString()
     {
-        return $"{Interval} {Values}";
+        return $"{Interval} {string.Join(" ", Values)}";
     }
 }

@@ -52,6 +52,25 @@ public class ChartsTests
     }
 
     [Fact]
+    public void Copied_settings_keep_every_value_set_on_the_source()
+    {
+        // Autoscaling is off here, so nothing recalculates the scale factor on the copy.
+        var polar = new PolarLdcSettings { ShowPlaneIMax = true, OtherIMaxForScale = 250, ScaleFactor = 1.5 };
+        var polarCopy = new PolarLdcSettings(polar);
+        Assert.Equal((true, 250.0, 1.5), (polarCopy.ShowPlaneIMax, polarCopy.OtherIMaxForScale, polarCopy.ScaleFactor));
+
+        Assert.Equal(3000, new LuminanceChartSettings(new LuminanceChartSettings { CustomLuminance = 3000 }).CustomLuminance);
+
+        var spacing = new EmergencySpacingTableSettings(new EmergencySpacingTableSettings
+        {
+            IsEscapeRoute = true, DrawTable = true, TextForHeader = "Header", TextForMaintenanceFactor = "MF",
+            TextForEscapeRoutesCenter = "Centre", HeaderMountingHeight = "Height",
+        });
+        Assert.Equal((true, true, "Header", "MF", "Centre", "Height"), (spacing.IsEscapeRoute, spacing.DrawTable,
+            spacing.TextForHeader, spacing.TextForMaintenanceFactor, spacing.TextForEscapeRoutesCenter, spacing.HeaderMountingHeight));
+    }
+
+    [Fact]
     public void Copying_settings_without_five_layers_throws()
     {
         var source = new UgrTableSettings();
@@ -99,6 +118,21 @@ public class ChartsTests
             back.Observers.Select(o => (o.Position.X, o.Position.Y, o.CriticalValue)));
         Assert.Equal([19.5, 21.25], back.Observers[0].GlareRatingCalcResult.GlareRatingValues);
         Assert.Equal(s.GetViewport(), back.GetViewport());
+    }
+
+    [Fact]
+    public void Glare_rating_point_settings_survive_an_xml_round_trip()
+    {
+        var observer = Observer(10.3);
+        observer.Position = new MutablePoint2D(0, 0);
+        var s = new GlareRatingPointChartSettings(observer, 600, 0.5, 1.5);
+        string file = Path.Combine(Path.GetTempPath(), $"glare-{Guid.NewGuid()}.xml");
+        new XDocument(s.ToXml()).Save(file);
+
+        var back = GlareRatingPointChartSettings.CreateFromXml(file);
+        File.Delete(file);
+
+        Assert.Equal((600, 0.5, 1.5, 30), (back.TargetSize, back.RefCoordSysZRotation, back.BuildingRotation, back.Radius));
     }
 
     [Fact]

@@ -32,6 +32,6 @@ public sealed class MutableSize2D
     // ReSharper disable SpecifyACultureInStringConversionExplicitly
     public override string ToString()
     {
-        return $"Right{Width}, Bottom{Height})";
+        return $"{{Right={Width}, Bottom={Height}}}";
     }
 }

@@ -46,6 +46,12 @@ public class EmergencySpacingTableSettings : DataTableSettings
         HeaderSubHeader = settings.HeaderSubHeader;
         TextStyleTabelle = settings.TextStyleTabelle;
         CollumHeaderTable = settings.CollumHeaderTable;
+        TextForHeader = settings.TextForHeader;
+        TextForMaintenanceFactor = settings.TextForMaintenanceFactor;
+        TextForEscapeRoutesCenter = settings.TextForEscapeRoutesCenter;
+        DrawTable = settings.DrawTable;
+        HeaderMountingHeight = settings.HeaderMountingHeight;
+        IsEscapeRoute = settings.IsEscapeRoute;
     }
 
     public SpacingTableInputParams SpacingTableInputParams { get; set; }

@@ -80,6 +80,7 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings
 
             elem.Add(base.ToXml());
             elem.Add(Observer.ToXml());
+            elem.Add(new XElement("TargetSize", TargetSize));
 
             return elem;
         }

@@ -57,6 +57,8 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings
             this.FontSizeProductDescriptionInPt = settings.FontSizeProductDescriptionInPt;
             this.UseArticleNumberInHeader = settings.UseArticleNumberInHeader;
             this.LdcType = settings.LdcType;
+            this.ShowPlaneIMax = settings.ShowPlaneIMax;
+            this.OtherIMaxForScale = settings.OtherIMaxForScale;
 
             // A new list, so adding or removing planes on the copy leaves the source's list
             // untouched.

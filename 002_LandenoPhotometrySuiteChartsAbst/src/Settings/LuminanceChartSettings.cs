@@ -34,6 +34,7 @@ public sealed class LuminanceChartSettings
         ShowValueUnit = settings.ShowValueUnit;
         ShowPlanesLegend = settings.ShowPlanesLegend;
         HintTextForIndirectOnly = settings.HintTextForIndirectOnly;
+        CustomLuminance = settings.CustomLuminance;
 
         // A new list, so adding or removing planes on one instance leaves the other alone; the
         // entries themselves are added as they are. A null source list throws in the loop.

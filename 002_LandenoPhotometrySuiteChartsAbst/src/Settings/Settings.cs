@@ -60,6 +60,8 @@ public abstract class Settings
         FontSizeSmallInPt = settings.FontSizeSmallInPt;
         ShowLegend = settings.ShowLegend;
         Unit = settings.Unit;
+        // Copied before autoscaling is switched on, which then recalculates it from Dimensions.
+        ScaleFactor = settings.ScaleFactor;
         // Dimensions must be assigned before DoAutoscaleFontSizeAndLineThickness, because enabling
         // autoscaling rescales from the stored size. The font sizes copied above are accepted only
         // because autoscaling is still off at that point.
