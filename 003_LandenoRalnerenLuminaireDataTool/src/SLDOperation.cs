@@ -21,13 +21,13 @@ namespace Landeno.Ralneren.LuminaireDataTools
         public int OperationType => (int) _sldOperation.OperationType;
 
         /// <summary>
-        /// Remove operations carry no product, so asking for one throws. Otherwise the first
-        /// product of the owning bundle is returned.
+        /// Remove operations carry no product, so asking for one throws. Otherwise the product of
+        /// the owning bundle with the operation's article id is returned; without one it throws.
         /// </summary>
         public object Product => _sldOperation.OperationType == SldOperationType.OPERATION_TYPE_REMOVE
                 ? throw new M3DToolBoxLegacy.Impl.Exceptions.WrappedCOMException("Product has been removed")
-                : _sldOperation.Parent != null
-                    ? new Landeno.Ralneren.UnifiedLuminaireData.ProductClass(_sldOperation.Parent.Products[0])
+                : _sldOperation.Parent?.Products.FirstOrDefault(x => x.ArticleId == _sldOperation.ArticleId) is { } product
+                    ? new Landeno.Ralneren.UnifiedLuminaireData.ProductClass(product)
                     : throw new M3DToolBoxLegacy.Impl.Exceptions.WrappedCOMException(
                         "Operation has no product",
                         new NullReferenceException()

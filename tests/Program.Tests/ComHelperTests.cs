@@ -47,10 +47,10 @@ public class ComHelperTests
 
         (sld.Manufacturer, sld.Description) = ("Zumtobel", "Bundle");
         sld.Description = "";
-        sld.AddSLDOperation(2, tagSLDOperation.SLDOP_ADD_ALWAYS);
+        sld.AddSLDOperation(1, tagSLDOperation.SLDOP_ADD_ALWAYS);
         sld.AddSLDOperation(5, tagSLDOperation.SLDOP_REMOVE);
-        sld.AddSLDOperation(2, tagSLDOperation.SLDOP_ADD_IF_NEWER);
-        Assert.Equal([(2, 3), (5, 1)], Operations(sld));
+        sld.AddSLDOperation(1, tagSLDOperation.SLDOP_ADD_IF_NEWER);
+        Assert.Equal([(1, 3), (5, 1)], Operations(sld));
         sld.RemoveSLDOperation(5);
         Assert.Equal("1.0", sld.SLDVersion);
 
@@ -65,8 +65,9 @@ public class ComHelperTests
             Assert.Equal(("Zumtobel", "Bundle", "1.0"), (sld.Manufacturer, sld.Description, sld.SLDVersion));
             Assert.Equal([(2, ""), (1, "replaced")], Products(sld));
             var operation = Assert.Single(((IEnumerable)sld.SLDOperations).Cast<ISLDOperation2>());
-            Assert.Equal((2, 3, 0), (operation.ArticleID, operation.OperationType, operation.Status));
-            Assert.Equal(2, ((Product)operation.Product).UldProduct.ArticleId);
+            Assert.Equal((1, 3, 0), (operation.ArticleID, operation.OperationType, operation.Status));
+            // The operation's own product, not the bundle's first.
+            Assert.Equal(1, ((Product)operation.Product).UldProduct.ArticleId);
         }
     }
 
@@ -95,6 +96,8 @@ public class ComHelperTests
 
         sld.AddSLDOperation(1, tagSLDOperation.SLDOP_REMOVE);
         Assert.Equal("Product has been removed", Assert.Throws<WrappedCOMException>(() => ((IEnumerable)sld.SLDOperations).Cast<ISLDOperation2>().Single().Product).Message);
+        sld.AddSLDOperation(8, tagSLDOperation.SLDOP_ADD_ALWAYS);
+        Assert.Equal("Operation has no product", Assert.Throws<WrappedCOMException>(() => ((IEnumerable)sld.SLDOperations).Cast<ISLDOperation2>().Last().Product).Message);
         Assert.Equal("Unknown value", Assert.Throws<WrappedCOMException>(() => sld.AddSLDOperation(1, (tagSLDOperation)9)).Message);
 
         // Clear drops the manufacturer, so another one may start a new bundle.

@@ -152,6 +152,9 @@ public class LuminaireDataTests
         }
 
         Assert.Equal(calculator.GetIntensityDegree(90, 30, InterpolationType.Linear), calculator.GetIntensityRadian(Math.PI / 2, Math.PI / 6, InterpolationType.Linear), 9);
+        // Between the last plane (C270, 150 cd/klm at G30) and 360 (C0, 170): the legacy quadratic
+        // stays between the two, as linear does, instead of wrapping to plane 0 at angle 0.
+        Assert.Equal(0.16, calculator.GetIntensityDegreeLegacy(315, 30, InterpolationType.CubicSpline), 9);
     }
 
     [Fact]

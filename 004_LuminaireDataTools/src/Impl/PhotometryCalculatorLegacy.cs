@@ -330,9 +330,11 @@ namespace LuminaireDataTools.Impl
             calculationData.CAngle = Math.Floor(100 * calculationData.CAngle + 0.5) / 100;
             calculationData.GAngle = Math.Floor(100 * calculationData.GAngle + 0.5) / 100;
             // When the lower index opens the first or the last interval in either direction,
-            // linear is used instead of the three-point stencil.
+            // linear is used instead of the three-point stencil. On a full circle the last C
+            // interval runs from the last plane to 360, where the stencil would take plane 0 at
+            // angle 0.
             if (calculationData.GBelow == 0 || calculationData.GBelow == calculationData.Ld.GAngles.Length - 2 ||
-                calculationData.CBelow == 0 || calculationData.CBelow == calculationData.Ld.CAngles.Length - 2)
+                calculationData.CBelow == 0 || calculationData.CBelow >= calculationData.Ld.CAngles.Length - 2)
             {
                 return GetLinearInterpolatedLegacy(calculationData);
             }

@@ -210,7 +210,7 @@ namespace LuminaireDataTools.Impl
 
         private static void Enrich(IUldLightEmittingObject leo, IUldDataItem parent, IDataItem m3DDataItem, bool isSingleLeo)
         {
-            foreach (var m3DLeo in m3DDataItem.Leos)
+            foreach (var m3DLeo in m3DDataItem.Leos ?? [])
                 Enrich(leo, m3DLeo, parent, isSingleLeo);
         }
 
@@ -421,8 +421,9 @@ namespace LuminaireDataTools.Impl
             // The ID depends only on these fields, so the same source data always yields the same
             // ID. Changing the field order, the separators or the number formatting changes every
             // ID. Fields are joined without separators, so "AB" + "C" and "A" + "BC" give the same
-            // text.
-            return Math.Abs((int)Crc32.CreateCrc32(builder.ToString()));
+            // text. The one CRC whose int is int.MinValue, which has no positive int, gives
+            // int.MaxValue.
+            return Math.Abs(Math.Max((int)Crc32.CreateCrc32(builder.ToString()), -int.MaxValue));
         }
 
         private static UldCreatorFlag ToUldCreatorFlag(FileType fileType)
