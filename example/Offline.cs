@@ -25,12 +25,24 @@ static class OfflineCommands
         var locator = new SearchTableLocator(NullLoggerFactory.Instance, new InstrumentationSource(new DatahubTelemetryConfiguration()));
         foreach (var searchTable in locator.GetSearchTablePaths(args[0], args.Length > 1 ? int.Parse(args[1]) : 1033))
         {
-            // As App.DatabaseHasArticles: the catalogue beside the search table, its luminaire rows.
+            // As App.DatabaseHasArticles: the catalogue beside the search table, its luminaire rows;
+            // an unreadable one is left out.
             var dba = new Structure.DBA(Path.Combine(Path.GetDirectoryName(searchTable.SearchTablePath)!, "Catalogue.dxb"));
             dba.OpenDBConnection();
-            var luminaires = dba.GetLuminaireTable().Rows.Count;
-            dba.CloseDBConnection();
-            Console.WriteLine($"'{searchTable.DatabaseLabel}' {searchTable.SearchTablePath}: {luminaires} luminaires");
+            string luminaires;
+            try
+            {
+                luminaires = $"{dba.GetLuminaireTable().Rows.Count} luminaires";
+            }
+            catch (Exception e)
+            {
+                luminaires = $"unreadable, left out ({e.Message})";
+            }
+            finally
+            {
+                dba.CloseDBConnection();
+            }
+            Console.WriteLine($"'{searchTable.DatabaseLabel}' {searchTable.SearchTablePath}: {luminaires}");
         }
     }
 }

@@ -308,8 +308,8 @@ public class PdfCreator
         var leo = GetLeo(article);
         var equipment = GetEquipment(leo);
         // Convert.ToInt32 rounds half to even before multiplying. For example, 1250.6 lm with 2
-        // lamps gives 1251 × 2 = 2502.
-        return Convert.ToInt32(GetLampFluxFromLeo(leo)) * equipment.NoLamps;
+        // lamps gives 1251 × 2 = 2502. Without lamp data there is no equipment and no lamp flux: 0.
+        return Convert.ToInt32(GetLampFluxFromLeo(leo)) * (equipment?.NoLamps ?? 0);
     }
 
     private double GetLampFluxFromLeo(LEO leo)

@@ -5,13 +5,15 @@ namespace Landeno.Datahub.Telemetry.Tracking;
 public static class OperatingSystemInfoAccess
 {
     /// <summary>
-    /// Any platform other than Linux, Android and iOS falls through to the Windows version checks.
+    /// Windows goes through the version checks; any other platform than Linux, Android and iOS,
+    /// such as macOS, is None.
     /// </summary>
     public static UserOperatingSystem GetUserOperatingSystem()
     {
         if (OperatingSystem.IsLinux()) return UserOperatingSystem.Linux;
         if (OperatingSystem.IsAndroid()) return UserOperatingSystem.Android;
         if (OperatingSystem.IsIOS()) return UserOperatingSystem.IOS;
+        if (!OperatingSystem.IsWindows()) return UserOperatingSystem.None;
 
         var version = Environment.OSVersion.Version;
         if (version.Major == 10)

@@ -115,6 +115,8 @@ public abstract class Tracker : ITracker
         catch (Exception ex)
         {
             Console.WriteLine($"{DateTime.Now}: Unhandled exception: {ex}");
+            // Without a blob provider nothing can be persisted.
+            _useFilePersistence = false;
         }
     }
 
@@ -183,11 +185,13 @@ public abstract class Tracker : ITracker
                     if (_persistentFileBlobProvider!.TryCreateBlob(Encoding.UTF8.GetBytes(_currentContent), out var persistentBlob) && persistentBlob != null)
                     {
                         // The previous blob is deleted before the new one replaces it. If deletion
-                        // fails, _currentBlob keeps pointing at the older blob.
+                        // fails, the new blob is deleted and _currentBlob keeps pointing at the
+                        // older blob, so one record is kept and not both.
                         if (_currentBlob != null)
                         {
                             if (!_currentBlob.TryDelete())
                             {
+                                _ = persistentBlob.TryDelete();
                                 continue;
                             }
                         }

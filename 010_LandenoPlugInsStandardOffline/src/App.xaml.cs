@@ -202,9 +202,8 @@ public partial class App : Application
                 Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"RalneRen Plugins\" + manufacturerOpkName);
 
             _searchTablePathsAll = locator.GetSearchTablePaths(publicFolderPath, _languageController.LanguageId);
-            // DatabaseHasArticles rethrows, so one unreadable catalogue aborts the whole filter.
-            // The exception is swallowed below, which leaves _searchTablePaths as it was (empty at
-            // startup) while _searchTablePathsAll is already filled.
+            // DatabaseHasArticles logs an unreadable catalogue and counts it as unusable, so the
+            // others still pass the filter.
             _searchTablePaths = _searchTablePathsAll.Where(DatabaseHasArticles).ToList();
         }
         catch (Exception ex)
@@ -239,9 +238,16 @@ public partial class App : Application
 
             var dba = _databaseAccess.InitializeDba(path);
             dba.OpenDBConnection();
-            var articleDataTable = dba.GetLuminaireTable();
-
-            dba.CloseDBConnection();
+            DataTable articleDataTable;
+            try
+            {
+                articleDataTable = dba.GetLuminaireTable();
+            }
+            finally
+            {
+                // Closed also when a damaged catalogue cannot be read.
+                dba.CloseDBConnection();
+            }
 
             // A catalogue counts as usable only when its luminaire table has at least one row.
             var articlesAvailable = articleDataTable.Rows.Count > 0;
@@ -250,7 +256,7 @@ public partial class App : Application
         catch (Exception ex)
         {
             _logger.UnhandledException(ex, nameof(DatabaseHasArticles));
-            throw;
+            return false;
         }
         finally
         {
@@ -526,8 +532,8 @@ public partial class App : Application
     /// </summary>
     internal static IdentifierSwitch? DetectIdentifierSwitch(string? customInstanceId, string? ralnerenInstanceId)
     {
-        // Null and empty ids are treated alike. Only the first-start case stores the id, and the
-        // other cases return a switch without updating the stored value.
+        // Null and empty ids are treated alike. The first-start case and a changed RalneRen id
+        // store the id; the other cases return a switch without updating the stored value.
         var lastRalnerenInstanceId = Settings.Default.LastRalnerenInstanceId;
         var hadRalnerenId = !string.IsNullOrEmpty(lastRalnerenInstanceId);
         var hasRalnerenId = !string.IsNullOrEmpty(ralnerenInstanceId);
@@ -545,6 +551,10 @@ public partial class App : Application
         // A RalneRen id was seen before and the current session has a different one.
         if (hadRalnerenId && hasRalnerenId && lastRalnerenInstanceId != ralnerenInstanceId)
         {
+            // Stored, so the switch is reported once and not again in every later session.
+            Settings.Default.LastRalnerenInstanceId = ralnerenInstanceId;
+            Settings.Default.Save();
+
             return new IdentifierSwitch(
                 ralnerenInstanceId!,
                 IdentifierChange.RalnerenToRalneren,

@@ -68,11 +68,12 @@ public class PhotometryExportTests
     }
 
     [Theory]
-    [InlineData(StructureEnums.OverrideModelGeometryEnum.DoNotOverride, Shape3D.CYLINDER)]
-    [InlineData(StructureEnums.OverrideModelGeometryEnum.Rectangular, Shape3D.BOX)]
-    public void Geometry_LeoShapeAsCaseShape_KeepsTheCaseWidth(StructureEnums.OverrideModelGeometryEnum over, Shape3D expected)
+    [InlineData(StructureEnums.OverrideModelGeometryEnum.DoNotOverride, Shape3D.CYLINDER, M3d)]
+    [InlineData(StructureEnums.OverrideModelGeometryEnum.Rectangular, Shape3D.BOX, M3d)]
+    [InlineData(StructureEnums.OverrideModelGeometryEnum.DoNotOverride, Shape3D.CYLINDER, null)] // case sizes from the data item
+    public void Geometry_LeoShapeAsCaseShape_KeepsTheCaseWidth(StructureEnums.OverrideModelGeometryEnum over, Shape3D expected, string? m3d)
     {
-        var model = Load(Leo(0.5, 0.1, 0, 1, over), 4, 1, 1, 1, m3d: M3d, useLeoShape: true);
+        var model = Load(Leo(0.5, 0.1, 0, 1, over), 4, 0.6, 0.15, 0.08, m3d: m3d, useLeoShape: true);
         Assert.Equal((expected, 600.0, 600.0, 80.0), (model.CaseShape, model.CaseWidth, model.CaseLength, model.CaseHeight));
     }
 

@@ -29,7 +29,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             }
             else
             {
-                LoadGeometries(structureDto.DataItem, leo, fileModel, false, structureDto.Article);
+                LoadGeometries(structureDto.DataItem, leo, fileModel, useLeoShapeAsCaseShape, structureDto.Article);
             }
         }
 

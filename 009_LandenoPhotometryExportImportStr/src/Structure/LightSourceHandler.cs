@@ -170,7 +170,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             // The channel's equipment file takes precedence over its lamp file.
             return channel?.Equipment?.PhotometryFile != null
                 ? channel.Equipment.PhotometryFile.BinaryContent
-                : channel?.Lamp.PhotometryFile?.BinaryContent
+                : channel?.Lamp?.PhotometryFile?.BinaryContent
                   ?? leo.LightEmittingSurface.LDC.BinaryContent;
         }
     }
