@@ -10,7 +10,7 @@ static class OfflineCommands
     static void Config(string[] args)
     {
         var reader = new ConfigurationReader();
-        var raw = reader.ReadConfiguration(File.ReadAllText(args.ElementAtOrDefault(1) ?? "010_LandenoPlugInsStandardOffline/src/Resources/Configuration.xml"));
+        var raw = reader.ReadConfiguration(File.ReadAllText(args.ElementAtOrDefault(1) ?? "Landeno.PlugIns.Standard.Offline/src/Resources/Configuration.xml"));
         var languageId = args.Length > 0 ? int.Parse(args[0]) : raw.SupportedLanguages[0];
         var config = reader.LocalizeConfiguration(raw, languageId);
         Console.WriteLine($"opk {raw.ManufacturerOpkName}, dcf {raw.DcfGuid}, languages {string.Join(" ", raw.SupportedLanguages)}");
