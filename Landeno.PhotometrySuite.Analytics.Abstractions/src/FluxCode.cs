@@ -35,15 +35,15 @@ public struct FluxCode
     }
 
     /// <summary>
-    /// Takes ready fractions as given. n5 becomes Fc.
+    /// Takes ready fractions as given. The fifth, fc, becomes Fc.
     /// </summary>
-    public FluxCode(double n1, double n2, double n3, double n4, double n5)
+    public FluxCode(double fc1, double fc2, double fc3, double fc4, double fc)
     {
-        Fc = n5;
-        Fc1 = n1;
-        Fc2 = n2;
-        Fc3 = n3;
-        Fc4 = n4;
+        Fc = fc;
+        Fc1 = fc1;
+        Fc2 = fc2;
+        Fc3 = fc3;
+        Fc4 = fc4;
     }
 
     public double Fc1 { get; set; }
