@@ -24,22 +24,22 @@ public static class ListOfTableRowExtension
         double y1;
         double y2;
 
-        var counter = table.FindLastIndex(e => e.Interval <= value);
+        var lowerRowIndex = table.FindLastIndex(e => e.Interval <= value);
 
         // At or beyond the last row, the line through the first and last rows is extended.
-        if (counter == table.Count - 1)
+        if (lowerRowIndex == table.Count - 1)
         {
             x1 = table[0].Interval;
             y1 = table[0].Values[idx];
-            x2 = table[counter].Interval;
-            y2 = table[counter].Values[idx];
+            x2 = table[lowerRowIndex].Interval;
+            y2 = table[lowerRowIndex].Values[idx];
         }
         else
         {
-            x1 = table[counter].Interval;
-            y1 = table[counter].Values[idx];
-            x2 = table[counter + 1].Interval;
-            y2 = table[counter + 1].Values[idx];
+            x1 = table[lowerRowIndex].Interval;
+            y1 = table[lowerRowIndex].Values[idx];
+            x2 = table[lowerRowIndex + 1].Interval;
+            y2 = table[lowerRowIndex + 1].Values[idx];
         }
 
         return Interpolate(value, x1, x2, y1, y2);
