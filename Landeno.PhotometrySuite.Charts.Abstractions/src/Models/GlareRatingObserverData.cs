@@ -32,12 +32,12 @@ public class GlareRatingObserverData
 
 	private void FromXml(XElement elem)
 	{
-		GlareRatingCalcResult = GlareRatingCalcResultFromXml(elem.Element("GlareRatingCalcResult") as XElement);
+		GlareRatingCalcResult = GlareRatingCalcResultFromXml(elem.Element("GlareRatingCalcResult"));
 
-		CriticalValue = (double)(elem.Element("CriticalValue") as XElement);
+		CriticalValue = (double)elem.Element("CriticalValue");
 
-		MinValue = (double)(elem.Element("MinValue") as XElement);
-		Position = PointFromXml(elem.Element("Position") as XElement);
+		MinValue = (double)elem.Element("MinValue");
+		Position = PointFromXml(elem.Element("Position"));
 		IsValid = (bool)elem.Element("IsValid");
 	}
 
@@ -79,8 +79,8 @@ public class GlareRatingObserverData
 	private static MutablePoint2D PointFromXml(XElement elem)
 	{
 		return new MutablePoint2D(
-			(int)(elem.Element("Left") is XElement ? elem.Element("Left") : elem.Element("X")),
-			(int)(elem.Element("Top") is XElement ? elem.Element("Top") : elem.Element("Y")));
+			(int)(elem.Element("Left") ?? elem.Element("X")),
+			(int)(elem.Element("Top") ?? elem.Element("Y")));
 	}
 
 	/// <summary>
@@ -119,8 +119,8 @@ public class GlareRatingObserverData
 	{
 		List<double> dlist = new List<double>();
 		List<double> glareRateingList = new List<double>();
-		XElement directions = elem.Element("Directions") as XElement;
-		XElement glareRatingValues = elem.Element("GlareRatingValues") as XElement;
+		XElement directions = elem.Element("Directions");
+		XElement glareRatingValues = elem.Element("GlareRatingValues");
 
 		foreach (XElement directionElement in directions.Elements("Direction"))
 		{
