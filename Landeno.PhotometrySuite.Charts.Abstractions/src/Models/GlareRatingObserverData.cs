@@ -99,9 +99,9 @@ public class GlareRatingObserverData
 
 		XElement xListGlareRatingValues = new XElement("GlareRatingValues");
 
-		foreach (double gare in glareRatingCalcResult.GlareRatingValues)
+		foreach (double glareRating in glareRatingCalcResult.GlareRatingValues)
 		{
-			xListGlareRatingValues.Add(new XElement("GlareRatingValue", gare));
+			xListGlareRatingValues.Add(new XElement("GlareRatingValue", glareRating));
 		}
 
 		glareRatingCalcResultElem.Add(xListDirections);
@@ -117,23 +117,23 @@ public class GlareRatingObserverData
 	/// </summary>
 	private GlareRatingCalcResult GlareRatingCalcResultFromXml(XElement elem)
 	{
-		List<double> dlist = new List<double>();
-		List<double> glareRateingList = new List<double>();
+		List<double> directionList = new List<double>();
+		List<double> glareRatingList = new List<double>();
 		XElement directions = elem.Element("Directions");
 		XElement glareRatingValues = elem.Element("GlareRatingValues");
 
 		foreach (XElement directionElement in directions.Elements("Direction"))
 		{
-			dlist.Add((double)directionElement);
+			directionList.Add((double)directionElement);
 		}
 
 		foreach (XElement glareRatingValue in glareRatingValues.Elements("GlareRatingValue"))
 		{
-			glareRateingList.Add((double)glareRatingValue);
+			glareRatingList.Add((double)glareRatingValue);
 		}
 
 		// MaxValueIndex is taken as written and is not checked against the list lengths.
-		int maxvalueIndex = (int)elem.Element("MaxValueIndex");
-		return new GlareRatingCalcResult(glareRateingList, dlist, maxvalueIndex);
+		int maxValueIndex = (int)elem.Element("MaxValueIndex");
+		return new GlareRatingCalcResult(glareRatingList, directionList, maxValueIndex);
 	}
 }
