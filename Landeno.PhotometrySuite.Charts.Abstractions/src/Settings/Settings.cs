@@ -172,7 +172,7 @@ public abstract class Settings
 
         set
         {
-            RecaluclateFontSizesAndLineThickness(value);
+            RecalculateFontSizesAndLineThickness(value);
         }
     }
 
@@ -189,13 +189,13 @@ public abstract class Settings
         set
         {
             _doAutoScale = value;
-            RecaluclateFontSizesAndLineThickness(_canvasSize);
+            RecalculateFontSizesAndLineThickness(_canvasSize);
         }
     }
 
     public double ScaleFactor { get; set; }
 
-    private void RecaluclateFontSizesAndLineThickness(CanvasSize size)
+    private void RecalculateFontSizesAndLineThickness(CanvasSize size)
     {
         _canvasSize = size;
 
