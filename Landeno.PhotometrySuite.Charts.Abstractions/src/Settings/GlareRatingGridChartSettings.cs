@@ -24,19 +24,19 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings
         /// </summary>
         public sealed override RectangleI GetViewport()
         {
-            var p = new List<Vector3D>()
+            var corners = new List<Vector3D>()
             {
                 new Vector3D(0, 0, 0),
                 new Vector3D(Width, 0, 0),
                 new Vector3D(0, Height, 0),
                 new Vector3D(Width, Height, 0)
             };
-            Matrix4X4.Rotate(new Vector3D(Width / 2d, Height / 2d, 0), Vector3D.ZAxis, Rotation, p);
+            Matrix4X4.Rotate(new Vector3D(Width / 2d, Height / 2d, 0), Vector3D.ZAxis, Rotation, corners);
 
-            var minX = (int)p.Select(o => o.X).Min();
-            var minY = (int)p.Select(o => o.Y).Min();
-            var maxX = (int)p.Select(o => o.X).Max();
-            var maxY = (int)p.Select(o => o.Y).Max();
+            var minX = (int)corners.Select(o => o.X).Min();
+            var minY = (int)corners.Select(o => o.Y).Min();
+            var maxX = (int)corners.Select(o => o.X).Max();
+            var maxY = (int)corners.Select(o => o.Y).Max();
             return new RectangleI(minX, minY, maxX, maxY);
         }
 
@@ -171,10 +171,10 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings
         {
             var min = Math.Min(pointDistanceX, pointDistanceY);
             var max = Math.Max(pointDistanceX, pointDistanceY);
-            var rest = min / max;
-            var restHalf = 1 / rest;
+            var ratio = min / max;
+            var inverseRatio = 1 / ratio;
             _distanceFactorX = 1;
-            _distanceFactorY = restHalf;
+            _distanceFactorY = inverseRatio;
 
             // Moves the factor of 1 to whichever axis has the smaller distance.
             if (pointDistanceX > pointDistanceY)
@@ -213,9 +213,9 @@ namespace Landeno.PhotometrySuite.Charts.Abstractions.Settings
             // The list is refilled in place, so an existing Observers reference sees the loaded
             // observers.
             Observers.Clear();
-            foreach (XElement elem1 in elem.Elements("ObserverData")!)
+            foreach (XElement observerElement in elem.Elements("ObserverData")!)
             {
-                Observers.Add(GlareRatingObserverData.CreateFromXml(elem1));
+                Observers.Add(GlareRatingObserverData.CreateFromXml(observerElement));
             }
 
             PointCountX = (int)elem.Element("PointCountX")!;
