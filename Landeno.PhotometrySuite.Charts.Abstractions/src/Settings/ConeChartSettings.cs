@@ -39,9 +39,9 @@ public sealed class ConeChartSettings : Settings
         // Both planes share one translucent yellow fill. They differ only by angle (0 and 90) and
         // stroke colour (red and blue). Their stroke width is CoordSysWidth as set by the base
         // constructor.
-        var alpha = LandenoColors.Yellow.WithAlpha(32);
-        PlaneConfiguration = [new PathSettings(0, CoordSysWidth, LandenoColors.Red, alpha, default(DashStyle), LineType.Solid),
-            new PathSettings(90, CoordSysWidth, LandenoColors.Blue, alpha, default(DashStyle), LineType.Solid)
+        var fillColor = LandenoColors.Yellow.WithAlpha(32);
+        PlaneConfiguration = [new PathSettings(0, CoordSysWidth, LandenoColors.Red, fillColor, default(DashStyle), LineType.Solid),
+            new PathSettings(90, CoordSysWidth, LandenoColors.Blue, fillColor, default(DashStyle), LineType.Solid)
         ];
     }
 
