@@ -53,13 +53,13 @@ public sealed class UgrTableSettings : Settings
 
         // Table cell text uses this fixed size; the base autoscale step changes only the base font
         // sizes, never a TextStyle.
-        const int unitTabSize = 10;
+        const int cellFontSize = 10;
 
         Default = new TextStyle
         {
             Background = LandenoColors.Transparent,
             FontColor = LandenoColors.Black,
-            FontSize = unitTabSize,
+            FontSize = cellFontSize,
             FontWeight = FontWeight.DoNotBold,
             FontName = Defaults.FontName,
             TextAlignment = Core.Enums.TextAlignment.Center,
@@ -118,13 +118,13 @@ public sealed class UgrTableSettings : Settings
         Array.Copy(settings.Reflections, Reflections, settings.Reflections.Length);
 
         // Default is rebuilt from these fixed values rather than taken from the source.
-        const int unitTabSize = 10;
+        const int cellFontSize = 10;
         
         Default = new TextStyle
         {
             Background = LandenoColors.Transparent,
             FontColor = LandenoColors.Black,
-            FontSize = unitTabSize,
+            FontSize = cellFontSize,
             FontWeight = FontWeight.DoNotBold,
             FontName = Defaults.FontName,
             TextAlignment = Core.Enums.TextAlignment.Center,
