@@ -86,7 +86,7 @@ namespace Landeno.Ralneren.LuminaireDataTools
 
             // A file that is unreadable, or whose extension is not exactly the lowercase ".sld",
             // is skipped without error and leaves the current bundle untouched.
-            if (!((IProduct) _sldProduct).IsFileReadable(bstrFilename) || Path.GetExtension(bstrFilename) != ".sld")
+            if (!_sldProduct.IsFileReadable(bstrFilename) || Path.GetExtension(bstrFilename) != ".sld")
             {
                 return;
             }
@@ -96,7 +96,7 @@ namespace Landeno.Ralneren.LuminaireDataTools
                 // The bundle is replaced before loading, so a failed load leaves a fresh, possibly
                 // partly filled bundle rather than the previous one.
                 _sldProduct = new SldProduct();
-                ((IProduct) _sldProduct).LoadFile(bstrFilename);
+                _sldProduct.LoadFile(bstrFilename);
             }
             catch (Exception ex)
             {
@@ -111,7 +111,7 @@ namespace Landeno.Ralneren.LuminaireDataTools
                 throw new WrappedCOMException("bstrFilename has length 0", new ArgumentException());
             }
 
-            ((IProduct) _sldProduct).SaveFile(bstrFilename);
+            _sldProduct.SaveFile(bstrFilename);
         }
 
         public void LoadURL(string bstrURL, int bAsynchronous, int bShowUI)
