@@ -231,7 +231,7 @@ namespace Landeno.Ralneren.LuminaireDataTools
                 return;
             }
 
-            sldOperation = new SldOperation(_sldProduct)
+            new SldOperation(_sldProduct)
             {
                 ArticleId = lArticleID,
                 OperationType = operation.ToSldOperationType()
