@@ -43,7 +43,7 @@ namespace LuminaireDataTools.Impl
             _intensitiesCalculator ??= GenerateNewCalculator(_lightDistribution.IntensityValues);
             var pType = interpolationType.ToPhotometrySuite();
             // Divided by 1000, the same division the legacy path applies.
-            return _intensitiesCalculator.GetIntensity(pType, cInDegree, gInDegree, false) / 1000;
+            return _intensitiesCalculator.GetIntensity(pType, cInDegree, gInDegree, false) / Abstracts.Constants.ReferenceFlux;
         }
 
         public double GetIntensityRadianLegacy(double cInRadian, double gInRadian, InterpolationType interpolationType)
@@ -62,7 +62,7 @@ namespace LuminaireDataTools.Impl
         {
             _luminanceCalculator ??= GenerateNewCalculator(_lightDistribution.LuminanceValues);
             var pType = interpolationType.ToPhotometrySuite();
-            return _luminanceCalculator.GetIntensity(pType, cInDegree, gInDegree, false) / 1000;
+            return _luminanceCalculator.GetIntensity(pType, cInDegree, gInDegree, false) / Abstracts.Constants.ReferenceFlux;
         }
 
         public double GetLuminanceRadian(double cInRadian, double gInRadian, InterpolationType interpolationType)

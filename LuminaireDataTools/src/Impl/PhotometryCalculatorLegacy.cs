@@ -141,7 +141,7 @@ namespace LuminaireDataTools.Impl
                 : GetQuadraticInterpolatedLegacy(calculationData);
             // Divided by 1000; negative results, which quadratic overshoot can give, are clamped
             // to 0.
-            result /= 1000;
+            result /= Abstracts.Constants.ReferenceFlux;
             return Math.Max(result, 0);
         }
 
@@ -175,7 +175,7 @@ namespace LuminaireDataTools.Impl
                 ? GetLinearInterpolatedLegacy(calculationData)
                 : GetQuadraticInterpolatedLegacy(calculationData);
 
-            result /= 1000;
+            result /= Abstracts.Constants.ReferenceFlux;
             return Math.Max(result, 0);
         }
 
