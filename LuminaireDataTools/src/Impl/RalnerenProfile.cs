@@ -55,11 +55,7 @@ public class RalnerenProfile : IRalnerenProfile
         // Registry settings exist only on Windows, so on other platforms export is always off.
         if (!PlatformDetectionExtensions.IsWindows()) return false;
 
-        const string globalKey = "HKEY_CURRENT_USER\\SOFTWARE\\LANDENO GmbH\\RalneRen 2.0\\Global";
-
-        const string enableULDExport = "EnableULDExport";
-
-        var enable = _registryAccess.GetInt(globalKey, enableULDExport, default(int?));
+        var enable = _registryAccess.GetInt(KnownRegistryValues.GlobalsKey, KnownRegistryValues.EnableUldExportKey, default(int?));
 
         // Treats a missing value (null) and 0 as disabled. Any other integer, such as 1 or -1,
         // enables export.
