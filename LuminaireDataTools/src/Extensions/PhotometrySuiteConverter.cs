@@ -13,7 +13,7 @@ public static class PhotometrySuiteConverter
     {
         // Each named member maps to its counterpart of the same name. Any other value, such as a
         // cast of an undefined integer, falls back to D, so this conversion never throws.
-        LdtSymmetry symmetryEnum = symmetry switch
+        return symmetry switch
         {
             PhotometrySuite.Enums.LdtSymmetry.D => LdtSymmetry.D,
             PhotometrySuite.Enums.LdtSymmetry.C => LdtSymmetry.SymmetricTo360,
@@ -22,28 +22,24 @@ public static class PhotometrySuiteConverter
             PhotometrySuite.Enums.LdtSymmetry.C4 => LdtSymmetry.C4,
             _ => LdtSymmetry.D,
         };
-
-        return symmetryEnum;
     }
 
     public static InterpolationType ToUnifiedLuminaireData(PhotometrySuite.Enums.InterpolationType symmetry)
     {
         // Only Linear and CubicSpline are mapped; any other value becomes Linear.
-        InterpolationType symmetryEnum = symmetry switch
+        return symmetry switch
         {
             PhotometrySuite.Enums.InterpolationType.Linear => InterpolationType.Linear,
             PhotometrySuite.Enums.InterpolationType.CubicSpline => InterpolationType.CubicSpline,
             _ => InterpolationType.Linear,
         };
-
-        return symmetryEnum;
     }
     // PhotometrySuite LdtSymmetry converters
     public static PhotometrySuite.Enums.LdtSymmetry ToPhotometrySuite(this LdtSymmetry symmetry)
     {
         // This mirrors the switch above. A member added to one enum but not the other is silently
         // turned into D instead of failing.
-        PhotometrySuite.Enums.LdtSymmetry symmetryEnum = symmetry switch
+        return symmetry switch
         {
             LdtSymmetry.D => PhotometrySuite.Enums.LdtSymmetry.D,
             LdtSymmetry.SymmetricTo360 => PhotometrySuite.Enums.LdtSymmetry.C,
@@ -53,21 +49,17 @@ public static class PhotometrySuiteConverter
             // Fallback
             _ => PhotometrySuite.Enums.LdtSymmetry.D
         };
-
-        return symmetryEnum;
     }
 
     public static PhotometrySuite.Enums.InterpolationType ToPhotometrySuite(this InterpolationType symmetry)
     {
         // The reverse of the interpolation mapping above; unmatched values fall back to Linear.
-        PhotometrySuite.Enums.InterpolationType symmetryEnum = symmetry switch
+        return symmetry switch
         {
             InterpolationType.Linear => PhotometrySuite.Enums.InterpolationType.Linear,
             InterpolationType.CubicSpline => PhotometrySuite.Enums.InterpolationType.CubicSpline,
             // Fallback
             _ => PhotometrySuite.Enums.InterpolationType.Linear
         };
-
-        return symmetryEnum;
     }
 }

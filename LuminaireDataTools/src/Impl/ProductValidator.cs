@@ -158,15 +158,13 @@ public sealed class ProductValidator : IProductValidator
             }
 
             // Find the setting containing the manufacturer name
-            bool result = reply.GetParts("ManufName")
+            return reply.GetParts("ManufName")
                 .Where((p) => IsMessagePartForManufacturer(manufacturer, p))
                 .Any((manufPart) =>
                 {
                     // Flags compare ordinally, so case must match exactly.
                     return manufPart.GetStrings("Flag").Exists((flag) => string.Equals(flag, requiredFlag, StringComparison.Ordinal));
                 });
-
-            return result;
         });
     }
 
