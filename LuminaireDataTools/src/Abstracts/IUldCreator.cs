@@ -29,7 +29,7 @@ public interface IUldCreator : IDisposable
     /// </summary>
     IProduct CreateFromFile(string file);
 
-    IProduct CreateFromUrl(string file);
+    IProduct CreateFromUrl(string url);
 
     IProduct CreateFromSafeArray(byte[] bytes);
 

@@ -24,10 +24,10 @@ public static class PhotometrySuiteConverter
         };
     }
 
-    public static InterpolationType ToUnifiedLuminaireData(PhotometrySuite.Enums.InterpolationType symmetry)
+    public static InterpolationType ToUnifiedLuminaireData(PhotometrySuite.Enums.InterpolationType interpolationType)
     {
         // Only Linear and CubicSpline are mapped; any other value becomes Linear.
-        return symmetry switch
+        return interpolationType switch
         {
             PhotometrySuite.Enums.InterpolationType.Linear => InterpolationType.Linear,
             PhotometrySuite.Enums.InterpolationType.CubicSpline => InterpolationType.CubicSpline,
@@ -51,10 +51,10 @@ public static class PhotometrySuiteConverter
         };
     }
 
-    public static PhotometrySuite.Enums.InterpolationType ToPhotometrySuite(this InterpolationType symmetry)
+    public static PhotometrySuite.Enums.InterpolationType ToPhotometrySuite(this InterpolationType interpolationType)
     {
         // The reverse of the interpolation mapping above; unmatched values fall back to Linear.
-        return symmetry switch
+        return interpolationType switch
         {
             InterpolationType.Linear => PhotometrySuite.Enums.InterpolationType.Linear,
             InterpolationType.CubicSpline => PhotometrySuite.Enums.InterpolationType.CubicSpline,

@@ -131,7 +131,7 @@ public sealed class UldCreator : IUldCreator
         };
     }
 
-    public IProduct CreateFromUrl(string file) => CreateFromSafeArray(_downloader.Download(file));
+    public IProduct CreateFromUrl(string url) => CreateFromSafeArray(_downloader.Download(url));
 
     public IProduct CreateFromSafeArray(byte[] bytes)
     {
