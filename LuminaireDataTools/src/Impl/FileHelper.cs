@@ -213,10 +213,10 @@ public sealed class FileHelper : IFileHelper
             return FileType.SLD;
         }
 
-        return GetFileFromNonUldData(data);
+        return GetFileTypeFromNonUldData(data);
     }
 
-    private FileType GetFileFromNonUldData(byte[] data)
+    private FileType GetFileTypeFromNonUldData(byte[] data)
     {
         using var ms = new MemoryStream(data);
 

@@ -91,7 +91,7 @@ public sealed class ProductValidator : IProductValidator
         string fixedManufacturer = _pluginHelper.GetCorrectManufacturerName(uldProduct.Manufacturer);
         // && short-circuits: the feature request is sent only when the manufacturer is valid, so
         // an invalid manufacturer costs a single round-trip.
-        if (IsManufacturerValid(fixedManufacturer) && DoesManufactureHaveFlag(fixedManufacturer, FlagTypes.SaveLuminaire))
+        if (IsManufacturerValid(fixedManufacturer) && DoesManufacturerHaveFlag(fixedManufacturer, FlagTypes.SaveLuminaire))
         {
             return true;
         }
@@ -111,7 +111,7 @@ public sealed class ProductValidator : IProductValidator
         string fixedManufacturer = _pluginHelper.GetCorrectManufacturerName(uldProduct.Manufacturer);
         // Unlike saving, offering has no profile fallback; it needs a valid manufacturer that
         // carries OfferULD.
-        return IsManufacturerValid(fixedManufacturer) && DoesManufactureHaveFlag(fixedManufacturer, FlagTypes.OfferULD);
+        return IsManufacturerValid(fixedManufacturer) && DoesManufacturerHaveFlag(fixedManufacturer, FlagTypes.OfferULD);
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ public sealed class ProductValidator : IProductValidator
     /// <param name="manufacturer">Manufacturer to check. Must be valid.</param>
     /// <param name="requiredFlag">Flag that is required for the manufacturer.</param>
     /// <returns>True if has the flag; false otherwise.</returns>
-    private bool DoesManufactureHaveFlag(string manufacturer, string requiredFlag)
+    private bool DoesManufacturerHaveFlag(string manufacturer, string requiredFlag)
     {
         IWrappedMessage message = _framework.CreateMessageForManufFeatureRequest(manufacturer);
 
