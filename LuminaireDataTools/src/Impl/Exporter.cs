@@ -81,13 +81,13 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
+        var photometryData = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
         // Runs after the model is created so that the copied values overwrite the model's own.
-        EnrichPhotometryData(photometricObject, phd);
+        EnrichPhotometryData(photometricObject, photometryData);
 
         // The size is applied in CreateDefaultSettings, where values of zero or less become 100.
-        return CreatePolarDiagram(phd, size, format);
+        return CreatePolarDiagram(photometryData, size, format);
     }
 
     /// <inheritdoc />
@@ -115,11 +115,11 @@ public class Exporter : IExporter
 
         var leo = _factory.CreateLightEmittingObject(lightDistribution);
 
-        var phd = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
+        var photometryData = _factory.CreatePhotometryData(leo, LorReturnMode.ReturnAny);
 
-        EnrichPhotometryData(photometricObject, phd);
+        EnrichPhotometryData(photometricObject, photometryData);
 
-        return _factory.WritePhotometryDataToLdt(phd);
+        return _factory.WritePhotometryDataToLdt(photometryData);
     }
 
     private void EnrichPhotometryData(IUldPhotometricObject photometricObject, IPhotometryData photometryData)

@@ -173,10 +173,10 @@ public sealed class ProductValidator : IProductValidator
     /// </summary>
     private bool IsMessagePartForManufacturer(string manufacturer, IWrappedMessagePart messagePart)
     {
-        bool bHasString = messagePart.TryGetString(out var msgManuf);
+        bool hasString = messagePart.TryGetString(out var msgManuf);
         // The comparison is ordinal, so the reply must carry the exact mapped name, including
         // case. A part without a string never matches.
-        return bHasString && string.Equals(msgManuf, manufacturer, StringComparison.Ordinal);
+        return hasString && string.Equals(msgManuf, manufacturer, StringComparison.Ordinal);
     }
 
     /// <summary>

@@ -166,7 +166,7 @@ public sealed class UldCreator : IUldCreator
         TryEnrich(() => _photometryLoader.CreatePhotometryData(file), data => _enricher.Enrich(photometricObject, data, true));
 
     public bool TryEnrichPhotometricObj(IUldPhotometricObject photometricObject, byte[] data) =>
-        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), x => _enricher.Enrich(photometricObject, x, true));
+        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), photometryData => _enricher.Enrich(photometricObject, photometryData, true));
 
     public bool TryEnrichDataItem(IUldDataItem dataItem, string file) =>
         TryEnrich(() => _photometryLoader.CreatePhotometryData(file), data => _enricher.Enrich(dataItem, data));
@@ -175,13 +175,13 @@ public sealed class UldCreator : IUldCreator
         TryEnrich(() => _photometryLoader.CreatePhotometryData(file), data => _enricher.Enrich(leo, data, true));
 
     public bool TryEnrichLightEmittingObj(IUldLightEmittingObject leo, byte[] data) =>
-        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), x => _enricher.Enrich(leo, x, true));
+        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), photometryData => _enricher.Enrich(leo, photometryData, true));
 
     public bool TryEnrichProduct(IUldProduct product, string file) =>
         TryEnrich(() => _photometryLoader.CreatePhotometryData(file), data => Enrich(product, data, _fileHelper.GetFileType(file)));
 
     public bool TryEnrichProduct(IUldProduct product, byte[] data) =>
-        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), x => Enrich(product, x, _fileHelper.GetFileType(data)));
+        TryEnrich(() => _photometryLoader.CreatePhotometryData(data), photometryData => Enrich(product, photometryData, _fileHelper.GetFileType(data)));
 
     public void Dispose()
     {
