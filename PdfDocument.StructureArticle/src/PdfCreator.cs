@@ -290,11 +290,11 @@ public class PdfCreator
                 }
                 if (geometry is LampGeometry && geometry.Files != null)
                 {
-                    foreach (var file2 in geometry.Files)
+                    foreach (var file in geometry.Files)
                     {
-                        if (file2.NodeSubType == 3)
+                        if (file.NodeSubType == 3)
                         {
-                            return file2.ID;
+                            return file.ID;
                         }
                     }
                 }
@@ -408,21 +408,21 @@ public class PdfCreator
     {
         var pdfEquipmentList = new List<PdfEquipment>();
         var lampData = article.GetLampData();
-        var moreDataCount = lampData.Count;
+        var equipmentCount = lampData.Count;
 
         foreach (var lampDataItem in lampData)
         {
             // At most ten entries are built. Items with neither lamp nor module add nothing but
-            // still count toward moreDataCount.
+            // still count toward equipmentCount.
             if (pdfEquipmentList.Count == 10)
                 break;
             if (lampDataItem.Lamp != null)
-                pdfEquipmentList.Add(GetEquipmentForLamp(lampDataItem, langId, moreDataCount, article));
+                pdfEquipmentList.Add(GetEquipmentForLamp(lampDataItem, langId, equipmentCount, article));
             else if (lampDataItem.Module != null)
-                pdfEquipmentList.Add(GetEquipmentForModule(lampDataItem, langId, moreDataCount, article));
+                pdfEquipmentList.Add(GetEquipmentForModule(lampDataItem, langId, equipmentCount, article));
         }
         // An empty entry marks that the article has more than ten lamp data items.
-        if (moreDataCount > 10)
+        if (equipmentCount > 10)
         {
             pdfEquipmentList.Add(new PdfEquipment());
         }
@@ -436,9 +436,9 @@ public class PdfCreator
 
         var pdfEquipment = new PdfEquipment();
         var equipment = lampData.Equip;
-        var isEmergencyName = IsEmergency(equipment, article) ? " (" + Translations.EmergencyLightingOnly + ")" : "";
+        var emergencySuffix = IsEmergency(equipment, article) ? " (" + Translations.EmergencyLightingOnly + ")" : "";
 
-        pdfEquipment.Name = $"{equipment.NoLamps}x {lampName}{isEmergencyName}";
+        pdfEquipment.Name = $"{equipment.NoLamps}x {lampName}{emergencySuffix}";
         var power = Math.Round(equipment.TotalLoad, 2);
         // Flux is rounded per lamp before multiplying by the lamp count. For example, 1200.4 lm
         // with 2 lamps prints 2400lm.
@@ -479,8 +479,8 @@ public class PdfCreator
 
         var pdfEquipment = new PdfEquipment();
         var equipment = lampData.Equip;
-        var isEmergencyName = IsEmergency(equipment, article) ? " (" + Translations.EmergencyLightingOnly + ")" : "";
-        pdfEquipment.Name = $"{equipment.NoLamps}x {moduleName}{isEmergencyName}";
+        var emergencySuffix = IsEmergency(equipment, article) ? " (" + Translations.EmergencyLightingOnly + ")" : "";
+        pdfEquipment.Name = $"{equipment.NoLamps}x {moduleName}{emergencySuffix}";
         // Module power and flux are per module and are multiplied by the equipment's lamp count
         // below. The lamp path instead prints TotalLoad unscaled.
         var power = Math.Round(GetModulePower(module), 2);
