@@ -62,16 +62,16 @@ public static class RalnerenInfoAccess
     public static string GetUserId() => GetString(EvoUserIdKey, EvoUserIdValue, string.Empty);
 
     public static string GetLdapUserId() =>
-        GetUpdateXmlInfo(EvoUserIdValue);
+        GetLoginCacheXmlInfo(EvoUserIdValue);
 
     public static string GetRalnerenToken() =>
-        GetUpdateXmlInfo("Token");
+        GetLoginCacheXmlInfo("Token");
 
     /// <summary>
     /// Returns the text of a direct child of the root element. Returns empty when the file or the
     /// element is absent. Malformed XML throws from XDocument.Load.
     /// </summary>
-    internal static string GetUpdateXmlInfo(string elementKey)
+    internal static string GetLoginCacheXmlInfo(string elementKey)
     {
         var path = LoginCacheXmlPath();
         if (!File.Exists(path)) return string.Empty;
