@@ -43,7 +43,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         /// <param name="article">The source article containing mounting information.</param>
         private static void LoadGeometries(DataItem dataItem, LEO leo, PhotometryFileModel fileModel, bool useLeoShapeAsCaseShape, Article article)
         {
-            double caseWidth = 0;
+            double leoHeight = 0;
             double leoWidth = 0;
             double leoLength = 0;
             double caseLength = 0;
@@ -59,7 +59,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             {
                 // The light-emitting size that is zero decides the axis mapping. These checks are
                 // independent: if several sizes are zero, the last match wins, and if none is
-                // zero, every size stays 0. caseWidth is never set on this branch and stays 0.
+                // zero, every size stays 0. leoHeight is never set on this branch and stays 0.
                 if (leo.LightEmittingSurface.SizeX.Equals(0.0))
                 {
                     leoWidth = leo.LightEmittingSurface.SizeZ * 1000;
@@ -87,11 +87,11 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             }
             else
             {
-                // In this layout the third light-emitting size travels as caseWidth, but
-                // LoadLeoGeometries consumes it as its sizeZ.
+                // In this layout the third light-emitting size travels as leoHeight, which
+                // LoadLeoGeometries consumes as its sizeZ.
                 leoWidth = leo.LightEmittingSurface.SizeX * 1000;
                 leoLength = leo.LightEmittingSurface.SizeY * 1000;
-                caseWidth = leo.LightEmittingSurface.SizeZ * 1000;
+                leoHeight = leo.LightEmittingSurface.SizeZ * 1000;
                 caseLength = dataItem.Geo.SizeX * 1000;
                 caseHeight = dataItem.Geo.SizeY * 1000;
                 caseHeightIdentifier = dataItem.Geo.SizeZ * 1000;
@@ -104,14 +104,14 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             // as its X, Y and Z.
             LoadGeometries(
                 caseLength, caseHeight, caseHeightIdentifier, caseShape,
-                leoWidth, leoLength, caseWidth, leoShape,
+                leoWidth, leoLength, leoHeight, leoShape,
                 useLeoShapeAsCaseShape,
                 (LumDistType)leo.LightEmittingSurface.LumDistType,
                 fileModel, shouldBeRotated);
         }
 
         /// <summary>
-        /// Load geometries from the <see cref="leoWidth" />, <see cref="leoLength" />, <see cref="caseWidth" /> and
+        /// Load geometries from the <see cref="leoWidth" />, <see cref="leoLength" />, <see cref="leoHeight" /> and
         /// <see cref="leoShape" /> to the <see cref="PhotometryFileModel" />.
         /// </summary>
         /// <param name="caseLength">The length of the case.</param>
@@ -120,7 +120,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         /// <param name="caseShape">The shape of the case.</param>
         /// <param name="leoWidth">The width of the light-emitting object.</param>
         /// <param name="leoLength">The length of the light-emitting object.</param>
-        /// <param name="caseWidth">The width of the case.</param>
+        /// <param name="leoHeight">The height of the light-emitting object.</param>
         /// <param name="leoShape">The shape of the light-emitting object.</param>
         /// <param name="useLeoShapeAsCaseShape">Whether the light-emitting object shape should be used also for the case.</param>
         /// <param name="lumDistType">The type of luminous distribution.</param>
@@ -128,7 +128,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         /// <param name="isWallMounted">sets the layout of the geometry values for the different shape types</param>
         private static void LoadGeometries(
             double caseLength, double caseHeight, double caseHeightIdentifier, int caseShape,
-            double leoWidth, double leoLength, double caseWidth, int leoShape,
+            double leoWidth, double leoLength, double leoHeight, int leoShape,
             bool useLeoShapeAsCaseShape,
             LumDistType lumDistType,
             PhotometryFileModel fileModel, bool isWallMounted)
@@ -136,7 +136,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             // Shapes must be set first, because both following steps switch on
             // fileModel.CaseShape.
             LoadShapes((Shape3D)(short)caseShape, (Shape2D)leoShape, fileModel);
-            LoadLeoGeometries(leoWidth, leoLength, caseWidth, lumDistType, fileModel, isWallMounted);
+            LoadLeoGeometries(leoWidth, leoLength, leoHeight, lumDistType, fileModel, isWallMounted);
             // Runs after the light-emitting sizes because it reads LeoShape and may replace
             // CaseShape.
             LoadCaseGeometries(
@@ -158,7 +158,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             // transformation below.
             double leoWidth = leo.LightEmittingSurface.SizeX * 1000;
             double leoLength = leo.LightEmittingSurface.SizeY * 1000;
-            double caseWidth = leo.LightEmittingSurface.SizeZ * 1000;
+            double leoHeight = leo.LightEmittingSurface.SizeZ * 1000;
             var leoShape = leo.LightEmittingSurface.Shape2D;
             var caseShape = dataItem.Geo.Shape3D;
             var caseLength = m3dDescr.DataItem.Size.X;
@@ -180,7 +180,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
                     {
                         leoWidth = dataItemLeo.Transformation.Size.X * 1000;
                         leoLength = dataItemLeo.Transformation.Size.Y * 1000;
-                        caseWidth = dataItemLeo.Transformation.Size.Z * 1000;
+                        leoHeight = dataItemLeo.Transformation.Size.Z * 1000;
                     }
 
                     break;
@@ -193,7 +193,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
 
             // M3D-based sizes are never laid out as wall mounted.
             LoadGeometries(caseLength, caseHeight, caseHeightIdentifier, caseShape,
-                leoWidth, leoLength, caseWidth, leoShape,
+                leoWidth, leoLength, leoHeight, leoShape,
                 useLeoShapeAsCaseShape, (LumDistType)leo.LightEmittingSurface.LumDistType, fileModel, isWallMounted: false);
         }
 
