@@ -135,7 +135,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         {
             // Shapes must be set first, because both following steps switch on
             // fileModel.CaseShape.
-            LoadShapes((Shape3D)(short)caseShape, (Shape2D)leoShape, fileModel);
+            LoadShapes((Shape3D)caseShape, (Shape2D)leoShape, fileModel);
             LoadLeoGeometries(leoWidth, leoLength, leoHeight, lumDistType, fileModel, isWallMounted);
             // Runs after the light-emitting sizes because it reads LeoShape and may replace
             // CaseShape.
