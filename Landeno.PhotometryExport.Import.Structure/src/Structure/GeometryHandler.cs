@@ -187,7 +187,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
                 case StructureEnums.OverrideModelGeometryEnum.Rectangular:
                     // Forces Shape2D value 4 regardless of the surface's own shape. Other override
                     // values keep the surface sizes and shape.
-                    leoShape = 4;
+                    leoShape = (int)Shape2D.RECTANGLE;
                     break;
             }
 
