@@ -250,8 +250,7 @@ public partial class App : Application
             }
 
             // A catalogue counts as usable only when its luminaire table has at least one row.
-            var articlesAvailable = articleDataTable.Rows.Count > 0;
-            return articlesAvailable;
+            return articleDataTable.Rows.Count > 0;
         }
         catch (Exception ex)
         {
