@@ -6,7 +6,6 @@ using LuminaireDataTools.Abstracts;
 using LuminaireDataTools.Extensions;
 using LuminaireDataTools.Impl;
 using M3DToolBoxLegacy.Impl.Exceptions;
-using UnifiedLuminaireDataTools.Abstract;
 using UnifiedLuminaireDataTools.Abstract.Sld;
 using UnifiedLuminaireDataTools.Impl;
 using UnifiedLuminaireDataTools.Impl.Sld;
