@@ -46,9 +46,9 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             double leoHeight = 0;
             double leoWidth = 0;
             double leoLength = 0;
+            double caseWidth = 0;
             double caseLength = 0;
             double caseHeight = 0;
-            double caseHeightIdentifier = 0;
             // Without a main mounting node, the first optional mounting is used, so at least one
             // must exist in that case.
             var mountingType = article.MountingNode?.RalnerenMountingType ?? article.MountingOptionalsNode.Mountings[0].RalnerenMountingType;
@@ -64,25 +64,25 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
                 {
                     leoWidth = leo.LightEmittingSurface.SizeZ * 1000;
                     leoLength = leo.LightEmittingSurface.SizeY * 1000;
-                    caseLength = dataItem.Geo.SizeZ * 1000;
-                    caseHeight = dataItem.Geo.SizeY * 1000;
-                    caseHeightIdentifier = dataItem.Geo.SizeX * 1000;
+                    caseWidth = dataItem.Geo.SizeZ * 1000;
+                    caseLength = dataItem.Geo.SizeY * 1000;
+                    caseHeight = dataItem.Geo.SizeX * 1000;
                 }
                 if (leo.LightEmittingSurface.SizeZ.Equals(0.0))
                 {
                     leoWidth = leo.LightEmittingSurface.SizeX * 1000;
                     leoLength = leo.LightEmittingSurface.SizeY * 1000;
-                    caseLength = dataItem.Geo.SizeX * 1000;
-                    caseHeight = dataItem.Geo.SizeY * 1000;
-                    caseHeightIdentifier = dataItem.Geo.SizeZ * 1000;
+                    caseWidth = dataItem.Geo.SizeX * 1000;
+                    caseLength = dataItem.Geo.SizeY * 1000;
+                    caseHeight = dataItem.Geo.SizeZ * 1000;
                 }
                 if (leo.LightEmittingSurface.SizeY.Equals(0.0))
                 {
                     leoWidth = leo.LightEmittingSurface.SizeX * 1000;
                     leoLength = leo.LightEmittingSurface.SizeZ * 1000;
-                    caseLength = dataItem.Geo.SizeZ * 1000;
-                    caseHeight = dataItem.Geo.SizeY * 1000;
-                    caseHeightIdentifier = dataItem.Geo.SizeX * 1000;
+                    caseWidth = dataItem.Geo.SizeZ * 1000;
+                    caseLength = dataItem.Geo.SizeY * 1000;
+                    caseHeight = dataItem.Geo.SizeX * 1000;
                 }
             }
             else
@@ -92,18 +92,18 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
                 leoWidth = leo.LightEmittingSurface.SizeX * 1000;
                 leoLength = leo.LightEmittingSurface.SizeY * 1000;
                 leoHeight = leo.LightEmittingSurface.SizeZ * 1000;
-                caseLength = dataItem.Geo.SizeX * 1000;
-                caseHeight = dataItem.Geo.SizeY * 1000;
-                caseHeightIdentifier = dataItem.Geo.SizeZ * 1000;
+                caseWidth = dataItem.Geo.SizeX * 1000;
+                caseLength = dataItem.Geo.SizeY * 1000;
+                caseHeight = dataItem.Geo.SizeZ * 1000;
             }
 
             var leoShape = leo.LightEmittingSurface.Shape2D;
             var caseShape = dataItem.Geo.Shape3D;
 
-            // Case sizes go in as length, height and identifier, which LoadCaseGeometries receives
+            // Case sizes go in as width, length and height, which LoadCaseGeometries receives
             // as its X, Y and Z.
             LoadGeometries(
-                caseLength, caseHeight, caseHeightIdentifier, caseShape,
+                caseWidth, caseLength, caseHeight, caseShape,
                 leoWidth, leoLength, leoHeight, leoShape,
                 useLeoShapeAsCaseShape,
                 (LumDistType)leo.LightEmittingSurface.LumDistType,
@@ -114,9 +114,9 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         /// Load geometries from the <see cref="leoWidth" />, <see cref="leoLength" />, <see cref="leoHeight" /> and
         /// <see cref="leoShape" /> to the <see cref="PhotometryFileModel" />.
         /// </summary>
+        /// <param name="caseWidth">The width of the case.</param>
         /// <param name="caseLength">The length of the case.</param>
         /// <param name="caseHeight">The height of the case.</param>
-        /// <param name="caseHeightIdentifier">The height of the case (optional).</param>
         /// <param name="caseShape">The shape of the case.</param>
         /// <param name="leoWidth">The width of the light-emitting object.</param>
         /// <param name="leoLength">The length of the light-emitting object.</param>
@@ -127,7 +127,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
         /// <param name="fileModel">The file model containing either an IES or LDT photometry file.</param>
         /// <param name="isWallMounted">sets the layout of the geometry values for the different shape types</param>
         private static void LoadGeometries(
-            double caseLength, double caseHeight, double caseHeightIdentifier, int caseShape,
+            double caseWidth, double caseLength, double caseHeight, int caseShape,
             double leoWidth, double leoLength, double leoHeight, int leoShape,
             bool useLeoShapeAsCaseShape,
             LumDistType lumDistType,
@@ -140,7 +140,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             // Runs after the light-emitting sizes because it reads LeoShape and may replace
             // CaseShape.
             LoadCaseGeometries(
-                caseLength, caseHeight, caseHeightIdentifier, fileModel,
+                caseWidth, caseLength, caseHeight, fileModel,
                 useLeoShapeAsCaseShape, isWallMounted);
         }
 
@@ -161,13 +161,13 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             double leoHeight = leo.LightEmittingSurface.SizeZ * 1000;
             var leoShape = leo.LightEmittingSurface.Shape2D;
             var caseShape = dataItem.Geo.Shape3D;
-            var caseLength = m3dDescr.DataItem.Size.X;
-            var caseHeight = m3dDescr.DataItem.Size.Y;
-            var caseHeightIdentifier = m3dDescr.DataItem.Size.Z;
+            var caseWidth = m3dDescr.DataItem.Size.X;
+            var caseLength = m3dDescr.DataItem.Size.Y;
+            var caseHeight = m3dDescr.DataItem.Size.Z;
             // Case sizes are rounded to whole units here, e.g. 0.1235 × 1000 = 123.5 becomes 124.
+            caseWidth = Math.Round(caseWidth * 1000, 0, MidpointRounding.AwayFromZero);
             caseLength = Math.Round(caseLength * 1000, 0, MidpointRounding.AwayFromZero);
             caseHeight = Math.Round(caseHeight * 1000, 0, MidpointRounding.AwayFromZero);
-            caseHeightIdentifier = Math.Round(caseHeightIdentifier * 1000, 0, MidpointRounding.AwayFromZero);
             switch (leo.LightEmittingSurface.OverrideModelGeometryEnum)
             {
                 case StructureEnums.OverrideModelGeometryEnum.DoNotOverride:
@@ -192,7 +192,7 @@ namespace Landeno.PhotometryExport.Import.Structure.Structure
             }
 
             // M3D-based sizes are never laid out as wall mounted.
-            LoadGeometries(caseLength, caseHeight, caseHeightIdentifier, caseShape,
+            LoadGeometries(caseWidth, caseLength, caseHeight, caseShape,
                 leoWidth, leoLength, leoHeight, leoShape,
                 useLeoShapeAsCaseShape, (LumDistType)leo.LightEmittingSurface.LumDistType, fileModel, isWallMounted: false);
         }
